@@ -1,0 +1,523 @@
+using System;
+using System.Windows;
+using System.Windows.Controls;
+using System.Windows.Ink;
+using System.Windows.Media;
+using System.Windows.Media.Animation;
+using System.Windows.Shapes;
+using Microsoft.Phone.Controls;
+using System.IO;
+using Microsoft.Xna.Framework.Media;
+using System.Windows.Media.Imaging;
+using System.Windows.Media.Effects;
+
+namespace PostCard2U
+{
+    public partial class PhotoWaterMarkMsgDraw2 : PhoneApplicationPage
+    {
+        string strFilenm = "";
+        int g_IntWidth = 0;
+        int g_IntHeight = 0;
+        Int32 intUserCanvasWidth = 0;
+        Int32 intUserCanvasHeight = 0;
+        BitmapImage g_bmi;
+        String strFontSize = "";
+        Int32 intFontsize = 0;
+        String strWMPassInPostion;
+        public PhotoWaterMarkMsgDraw2()
+        {
+            InitializeComponent();
+
+        }
+
+        protected override void OnNavigatedTo(System.Windows.Navigation.NavigationEventArgs e)
+        {
+            base.OnNavigatedTo(e);
+
+            try
+            {
+                this.SupportedOrientations = SupportedPageOrientation.Landscape;
+
+                btnSave.Focus();
+
+                if (NavigationContext.QueryString.ContainsKey("fz"))
+                {
+                    strFontSize = NavigationContext.QueryString["fz"];
+                }
+
+                Random rnd;
+                rnd = new Random();
+                int iRndNum = 0;
+                iRndNum = rnd.Next(1, 100);
+
+                intFontsize = Int32.Parse(strFontSize);
+
+                strFilenm = "WM_" + string.Format("{0:ddd, MMM d, yyyy}", DateTime.Today) + "_" + iRndNum;
+                strWMPassInPostion = ColorStore.strPosition;
+
+                CheckImageSize();
+            }
+            catch (Exception ex)
+            {
+                NavigationService.Navigate(new Uri("/MainPage.xaml", UriKind.Relative));
+            }
+
+        }
+
+        private void CheckImageSize()
+        {
+            try
+            {
+                Stream streamImage;
+                streamImage = ImageStore.imageStream;
+
+                if (streamImage != null)
+                {
+                    g_bmi = new BitmapImage();
+                    g_bmi.CreateOptions = BitmapCreateOptions.DelayCreation;
+
+                    g_bmi.SetSource(streamImage);
+
+                    Int32 iChangeWidth;
+                    Int32 iChangeHeight;
+                    iChangeWidth = g_bmi.PixelWidth;
+                    iChangeHeight = g_bmi.PixelHeight;
+
+                    if (iChangeWidth > iChangeHeight)
+                    {
+                        String strSize = "";
+                        strSize = ColorStore.strCanvasSize;
+
+                        if (strSize == "M")
+                        {
+                            intUserCanvasWidth = 800;
+                            intUserCanvasHeight = 480;
+                        }
+                        else
+                        {
+                            intUserCanvasWidth = 1024;
+                            intUserCanvasHeight = 770;
+                        }
+                        DrawPhotoNow();
+                    }
+                    else if (iChangeWidth < iChangeHeight)
+                    {
+                        String strSize = "";
+                        strSize = ColorStore.strCanvasSize;
+
+                        if (strSize == "M")
+                        {
+                            intUserCanvasWidth = 480;
+                            intUserCanvasHeight = 800;
+                        }
+                        else
+                        {
+                            intUserCanvasWidth = 770;
+                            intUserCanvasHeight = 1024;
+                        }
+                        DrawPortraitPhotoNow();
+                    }
+                    else
+                    {
+                        intUserCanvasWidth = 800;
+                        intUserCanvasHeight = 480;
+                        DrawPhotoNow();
+                    }
+                }
+                else
+                {
+                    NavigationService.Navigate(new Uri("/MainPage.xaml", UriKind.Relative));
+                }
+            }
+            catch (Exception we)
+            {
+                NavigationService.Navigate(new Uri("/MainPage.xaml", UriKind.Relative));
+            }
+        }
+
+        private void DrawPhotoNow()
+        {
+            try
+            {
+                Rectangle newRect1 = new Rectangle();
+               
+                Image chosenPhoto = new Image();
+                chosenPhoto.Stretch = Stretch.Fill;
+                chosenPhoto.Width = intUserCanvasWidth;
+                chosenPhoto.Height = intUserCanvasHeight;
+                chosenPhoto.Source = g_bmi;
+
+                canvas1.Width = intUserCanvasWidth;
+                canvas1.Height = intUserCanvasHeight;
+
+                g_IntWidth = (Int32)canvas1.Width;
+                g_IntHeight = (Int32)canvas1.Height;
+
+                newRect1.Width = intUserCanvasWidth;
+                newRect1.Height = intUserCanvasHeight;
+
+                SolidColorBrush solidBrush = new SolidColorBrush();
+                solidBrush.Color = Colors.Gray;
+                SolidColorBrush solidBrush1 = new SolidColorBrush();
+                solidBrush1.Color = Colors.Black;
+
+                newRect1.StrokeThickness = 3;
+                newRect1.Stroke = solidBrush;
+
+                ImageBrush br = new ImageBrush();
+                br.ImageSource = chosenPhoto.Source;
+
+                canvas1.Background = br;
+
+                Int32 intHeigh;
+                Int32 intntWidth;
+
+                intHeigh = intUserCanvasHeight / 2;
+                intntWidth = intUserCanvasWidth / 2;
+
+                TextBlock newTextMsg = new TextBlock();
+                newTextMsg.Text = ColorStore.m_EnterMsg;
+                newTextMsg.FontSize = intFontsize;
+                newTextMsg.FontFamily = new FontFamily("Arial");
+                newTextMsg.TextWrapping = TextWrapping.Wrap;
+                newTextMsg.Foreground = new SolidColorBrush(ColorStore.m_Color);
+
+                TextBlock newTime = new TextBlock();
+                newTime.Text = string.Format("{0:ddd, MMM d, yyyy}", DateTime.Today);
+                newTime.FontSize = 21;
+                newTime.FontFamily = new FontFamily("Arial");
+                newTime.TextWrapping = TextWrapping.Wrap;
+                newTime.Foreground = new SolidColorBrush(ColorStore.m_Color);
+                newTime.Width = 230;
+                newTime.Height = 40;
+                Canvas.SetLeft(newTime, (Double)40);
+                Canvas.SetTop(newTime, (intUserCanvasHeight - 40));
+
+                if (intUserCanvasWidth < 900)
+                {
+                    newTextMsg.Width = 360;
+                    newTextMsg.Height = 120;
+
+                    if (strWMPassInPostion == "Top Left")
+                    {
+                        Canvas.SetLeft(newTextMsg, (Double)40);
+                        Canvas.SetTop(newTextMsg, (Double)40);
+                    }
+                    else if (strWMPassInPostion == "Top Center")
+                    {
+                        Canvas.SetLeft(newTextMsg, (Double)(intntWidth - 80));
+                        Canvas.SetTop(newTextMsg, (Double)40);
+                    }
+                    else if (strWMPassInPostion == "Top Right")
+                    {
+                        newTextMsg.TextAlignment = System.Windows.TextAlignment.Right;
+                        Canvas.SetLeft(newTextMsg, (Double)(intntWidth));
+                        Canvas.SetTop(newTextMsg, (Double)40);
+                    }
+                    else if (strWMPassInPostion == "Center")
+                    {
+                        Canvas.SetLeft(newTextMsg, (Double)(intntWidth - 80));
+                        Canvas.SetTop(newTextMsg, (Double)(intHeigh));
+                    }
+                    else if (strWMPassInPostion == "Bottom Left")
+                    {
+                        Canvas.SetLeft(newTextMsg, (Double)40);
+                        Canvas.SetTop(newTextMsg, intHeigh + 100);
+                    }
+                    else if (strWMPassInPostion == "Bottom Center")
+                    {
+                        Canvas.SetLeft(newTextMsg, (Double)(intntWidth - 80));
+                        Canvas.SetTop(newTextMsg, intHeigh + 100);
+                    }
+                    else if (strWMPassInPostion == "Bottom Right")
+                    {
+                        newTextMsg.TextAlignment = System.Windows.TextAlignment.Right;
+                        Canvas.SetLeft(newTextMsg, (Double)(intntWidth));
+                        Canvas.SetTop(newTextMsg, intHeigh + 100);
+                    }
+                    else
+                    {
+                        Canvas.SetLeft(newTextMsg, (Double)(intntWidth - 80));
+                        Canvas.SetTop(newTextMsg, (Double)(intHeigh));
+                    }
+                }
+                else
+                {
+                    newTextMsg.Width = 450;
+                    newTextMsg.Height = 120;
+
+                    if (strWMPassInPostion == "Top Left")
+                    {
+                        Canvas.SetLeft(newTextMsg, (Double)40);
+                        Canvas.SetTop(newTextMsg, (Double)40);
+                    }
+                    else if (strWMPassInPostion == "Top Center")
+                    {
+                        Canvas.SetLeft(newTextMsg, (Double)(intntWidth - 100));
+                        Canvas.SetTop(newTextMsg, (Double)40);
+                    }
+                    else if (strWMPassInPostion == "Top Right")
+                    {
+                        newTextMsg.TextAlignment = System.Windows.TextAlignment.Right;
+                        Canvas.SetLeft(newTextMsg, (Double)(intntWidth));
+                        Canvas.SetTop(newTextMsg, (Double)40);
+                    }
+                    else if (strWMPassInPostion == "Center")
+                    {
+                        Canvas.SetLeft(newTextMsg, (Double)(intntWidth - 100));
+                        Canvas.SetTop(newTextMsg, (Double)(intHeigh));
+                    }
+                    else if (strWMPassInPostion == "Bottom Left")
+                    {
+                        Canvas.SetLeft(newTextMsg, (Double)40);
+                        Canvas.SetTop(newTextMsg, (Double)(intHeigh + 180));
+                    }
+                    else if (strWMPassInPostion == "Bottom Center")
+                    {
+                        Canvas.SetLeft(newTextMsg, (Double)(intntWidth - 100));
+                        Canvas.SetTop(newTextMsg, (Double)(intHeigh + 180));
+                    }
+                    else if (strWMPassInPostion == "Bottom Right")
+                    {
+                        newTextMsg.TextAlignment = System.Windows.TextAlignment.Right;
+                        Canvas.SetLeft(newTextMsg, (Double)(intntWidth));
+                        Canvas.SetTop(newTextMsg, (Double)(intHeigh + 180));
+                    }
+                    else
+                    {
+                        Canvas.SetLeft(newTextMsg, (Double)(intntWidth - 100));
+                        Canvas.SetTop(newTextMsg, (Double)(intHeigh));
+                    }
+
+                }
+
+
+                Canvas.SetLeft(newRect1, (Double)0);
+                Canvas.SetTop(newRect1, (Double)0);
+              
+                canvas1.Background = new SolidColorBrush(System.Windows.Media.Colors.White);
+                canvas1.Children.Add(chosenPhoto);
+                canvas1.Children.Add(newTextMsg);
+                canvas1.Children.Add(newTime);
+                canvas1.Children.Add(newRect1);
+            }
+            catch (Exception ex)
+            {
+                MessageBox.Show(PostCard2U.Resources.AppResources.MsgTryAgain);
+            }
+        }
+
+        private void DrawPortraitPhotoNow()
+        {
+            try
+            {
+                Rectangle newRect1 = new Rectangle();
+                
+                Image chosenPhoto = new Image();
+                chosenPhoto.Stretch = Stretch.Fill;
+                chosenPhoto.Width = intUserCanvasWidth;
+                chosenPhoto.Height = intUserCanvasHeight;
+                chosenPhoto.Source = g_bmi;
+
+                canvas1.Width = intUserCanvasWidth;
+                canvas1.Height = intUserCanvasHeight;
+
+                g_IntWidth = (Int32)canvas1.Width;
+                g_IntHeight = (Int32)canvas1.Height;
+
+                newRect1.Width = intUserCanvasWidth;
+                newRect1.Height = intUserCanvasHeight;
+
+                SolidColorBrush solidBrush = new SolidColorBrush();
+                solidBrush.Color = Colors.Gray;
+                SolidColorBrush solidBrush1 = new SolidColorBrush();
+                solidBrush1.Color = Colors.Black;
+
+                newRect1.StrokeThickness = 4;
+                newRect1.Stroke = solidBrush;
+
+                ImageBrush br = new ImageBrush();
+                br.ImageSource = chosenPhoto.Source;
+
+                canvas1.Background = br;
+
+                int intHeigh;
+                int intntWidth;
+
+                intHeigh = g_IntHeight / 2;
+                intntWidth = g_IntWidth / 2;
+
+                TextBlock newTextMsg = new TextBlock();
+                newTextMsg.Text = ColorStore.m_EnterMsg;
+                newTextMsg.FontSize = intFontsize;
+                newTextMsg.FontFamily = new FontFamily("Arial");
+                newTextMsg.TextWrapping = TextWrapping.Wrap;
+                newTextMsg.Foreground = new SolidColorBrush(ColorStore.m_Color);
+
+                TextBlock newTime = new TextBlock();
+                newTime.Text = string.Format("{0:ddd, MMM d, yyyy}", DateTime.Today);
+                newTime.FontSize = 22;
+                newTime.TextWrapping = TextWrapping.Wrap;
+                newTime.Foreground = new SolidColorBrush(ColorStore.m_Color);
+                newTime.Width = 200;
+                newTime.Height = 40;
+                Canvas.SetLeft(newTime, (Double)40);
+                Canvas.SetTop(newTime, (intUserCanvasHeight - 50));
+
+                if (intUserCanvasWidth < 600)
+                {
+                    newTextMsg.Width = 220;
+                    newTextMsg.Height = 120;
+
+
+                    if (strWMPassInPostion == "Top Left")
+                    {
+                        Canvas.SetLeft(newTextMsg, (Double)40);
+                        Canvas.SetTop(newTextMsg, (Double)40);
+                    }
+                    else if (strWMPassInPostion == "Top Center")
+                    {
+                        Canvas.SetLeft(newTextMsg, (Double)(intntWidth - 100));
+                        Canvas.SetTop(newTextMsg, (Double)40);
+                    }
+                    else if (strWMPassInPostion == "Top Right")
+                    {
+                        newTextMsg.TextAlignment = System.Windows.TextAlignment.Right;
+                        Canvas.SetLeft(newTextMsg, (Double)(intntWidth));
+                        Canvas.SetTop(newTextMsg, (Double)40);
+                    }
+                    else if (strWMPassInPostion == "Center")
+                    {
+                        Canvas.SetLeft(newTextMsg, (Double)(intntWidth - 100));
+                        Canvas.SetTop(newTextMsg, (Double)(intHeigh));
+                    }
+                    else if (strWMPassInPostion == "Bottom Left")
+                    {
+                        Canvas.SetLeft(newTextMsg, (Double)40);
+                        Canvas.SetTop(newTextMsg, (Double)(intHeigh + 200));
+                    }
+                    else if (strWMPassInPostion == "Bottom Center")
+                    {
+                        Canvas.SetLeft(newTextMsg, (Double)(intntWidth - 100));
+                        Canvas.SetTop(newTextMsg, (Double)(intHeigh + 200));
+                    }
+                    else if (strWMPassInPostion == "Bottom Right")
+                    {
+                        newTextMsg.TextAlignment = System.Windows.TextAlignment.Right;
+                        Canvas.SetLeft(newTextMsg, (Double)(intntWidth));
+                        Canvas.SetTop(newTextMsg, (Double)(intHeigh + 200));
+                    }
+                    else
+                    {
+                        Canvas.SetLeft(newTextMsg, (Double)(intntWidth - 100));
+                        Canvas.SetTop(newTextMsg, (Double)(intHeigh));
+                    }
+                }
+                else
+                {
+                    newTextMsg.Width = 350;
+                    newTextMsg.Height = 120;
+
+                    if (strWMPassInPostion == "Top Left")
+                    {
+                        Canvas.SetLeft(newTextMsg, (Double)40);
+                        Canvas.SetTop(newTextMsg, (Double)40);
+                    }
+                    else if (strWMPassInPostion == "Top Center")
+                    {
+                        Canvas.SetLeft(newTextMsg, (Double)(intntWidth - 100));
+                        Canvas.SetTop(newTextMsg, (Double)40);
+                    }
+                    else if (strWMPassInPostion == "Top Right")
+                    {
+                        newTextMsg.TextAlignment = System.Windows.TextAlignment.Right;
+                        Canvas.SetLeft(newTextMsg, (Double)(intntWidth));
+                        Canvas.SetTop(newTextMsg, (Double)40);
+                    }
+                    else if (strWMPassInPostion == "Center")
+                    {
+                        Canvas.SetLeft(newTextMsg, (Double)(intntWidth - 100));
+                        Canvas.SetTop(newTextMsg, (Double)(intHeigh));
+                    }
+                    else if (strWMPassInPostion == "Bottom Left")
+                    {
+                        Canvas.SetLeft(newTextMsg, (Double)40);
+                        Canvas.SetTop(newTextMsg, (Double)(intHeigh + 250));
+                    }
+                    else if (strWMPassInPostion == "Bottom Center")
+                    {
+                        Canvas.SetLeft(newTextMsg, (Double)(intntWidth - 100));
+                        Canvas.SetTop(newTextMsg, (Double)(intHeigh + 250));
+                    }
+                    else if (strWMPassInPostion == "Bottom Right")
+                    {
+                        newTextMsg.TextAlignment = System.Windows.TextAlignment.Right;
+                        Canvas.SetLeft(newTextMsg, (Double)(intntWidth));
+                        Canvas.SetTop(newTextMsg, (Double)(intHeigh + 250));
+                    }
+                    else
+                    {
+                        Canvas.SetLeft(newTextMsg, (Double)(intntWidth - 100));
+                        Canvas.SetTop(newTextMsg, (Double)(intHeigh));
+                    }
+
+                }
+
+                Canvas.SetLeft(newRect1, (Double)0);
+                Canvas.SetTop(newRect1, (Double)0);
+              
+                canvas1.Background = new SolidColorBrush(System.Windows.Media.Colors.White);
+                canvas1.Children.Add(chosenPhoto);
+                canvas1.Children.Add(newTextMsg);
+                canvas1.Children.Add(newTime);
+                canvas1.Children.Add(newRect1);
+            }
+            catch (Exception ex)
+            {
+                MessageBox.Show(PostCard2U.Resources.AppResources.MsgTryAgain);
+            }
+        }
+
+        private void btnSave_Click(object sender, RoutedEventArgs e)
+        {
+            try
+            {
+                var messageBoxResult = MessageBox.Show(PostCard2U.Resources.AppResources.MsgWantToSavePhoto, "", MessageBoxButton.OKCancel);
+                if (messageBoxResult == MessageBoxResult.OK)
+                {
+                    getStreamFromCanvas(canvas1);
+                }
+            }
+            catch(Exception ex)
+            {
+                MessageBox.Show(PostCard2U.Resources.AppResources.MsgSavingErr);
+            }
+        }
+
+        public void getStreamFromCanvas(UIElement cn)
+        {
+            try
+            {
+                var bmp = new WriteableBitmap(g_IntWidth, g_IntHeight);
+                bmp.Render(cn, new TranslateTransform());
+                bmp.Invalidate();
+                var ms = new MemoryStream();
+                bmp.SaveJpeg(ms, g_IntWidth, g_IntHeight, 0, 100);
+                ms.Seek(0, SeekOrigin.Begin);
+
+                MediaLibrary ml = new MediaLibrary();
+
+                ml.SavePicture((strFilenm + ".jpg"), ms);
+
+                MessageBox.Show(PostCard2U.Resources.AppResources.MsgSavePhotoOK);
+
+                NavigationService.Navigate(new Uri("/PhotoNotificationMsgDraw.xaml?fn=" + strFilenm, UriKind.Relative));
+            }
+            catch (Exception ex)
+            {
+                MessageBox.Show(PostCard2U.Resources.AppResources.MsgTryAgain);
+            }
+
+        }
+    }
+}
