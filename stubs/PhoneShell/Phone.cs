@@ -72,6 +72,7 @@ namespace PhoneShell
             string rest = words.Length > 2 ? words[2] : "";
             StringBuilder shown = new StringBuilder();
             string error = null;
+            Messages = new List<string>();
             if (command == "tiles")
             {
                 int n = 0;

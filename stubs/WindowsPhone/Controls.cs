@@ -95,6 +95,11 @@ namespace System.Windows.Controls
 
     public class TextBlock : FrameworkElement
     {
+        public TextBlock()
+        {
+            Text = "";
+        }
+
         public string Text { get; set; }
         public double FontSize { get; set; }
         public FontFamily FontFamily { get; set; }
