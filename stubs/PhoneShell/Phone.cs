@@ -193,11 +193,12 @@ namespace PhoneShell
             StringBuilder text = new StringBuilder(element.GetType().Name);
             text.Append(" at " + Number(Canvas.GetLeft(element)) + "," + Number(Canvas.GetTop(element)));
             FrameworkElement fe = element as FrameworkElement;
-            if (fe != null && !double.IsNaN(fe.Width)) text.Append(" " + Number(fe.Width) + "x" + Number(fe.Height));
+            if (fe != null && !double.IsNaN(fe.Width) && !double.IsNaN(fe.Height)) text.Append(" " + Number(fe.Width) + "x" + Number(fe.Height));
             TextBlock block = element as TextBlock;
             if (block != null)
             {
-                text.Append(" \"" + block.Text + "\" size " + Number(block.FontSize));
+                text.Append(" \"" + block.Text + "\"");
+                if (block.FontSize > 0) text.Append(" size " + Number(block.FontSize));
                 if (block.FontFamily != null) text.Append(" " + block.FontFamily.Source);
                 if (block.Foreground is SolidColorBrush) text.Append(" " + ((SolidColorBrush)block.Foreground).Color);
             }
