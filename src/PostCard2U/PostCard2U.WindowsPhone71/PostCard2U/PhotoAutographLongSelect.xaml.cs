@@ -140,6 +140,9 @@ namespace PostCard2U
                     }
 
                     //Registering mouse events
+                    inkPresenter1.MouseMove -= inkPresenter1_MouseMove;
+                    inkPresenter1.MouseLeftButtonDown -= inkPresenter1_MouseLeftButtonDown;
+                    inkPresenter1.MouseLeftButtonUp -= inkPresenter1_MouseLeftButtonUp;
                     inkPresenter1.MouseMove += new MouseEventHandler(inkPresenter1_MouseMove);
                     inkPresenter1.MouseLeftButtonDown += new MouseButtonEventHandler(inkPresenter1_MouseLeftButtonDown);
                     inkPresenter1.MouseLeftButtonUp += new MouseButtonEventHandler(inkPresenter1_MouseLeftButtonUp);
@@ -293,7 +296,7 @@ namespace PostCard2U
                                     {
                                         DoSettings();
                                         ConvertToImg();
-                                        this.NavigationService.Navigate(new Uri("/PhotoAutographDraw2.xaml", UriKind.Relative));
+                                        this.NavigationService.Navigate(new Uri("/PhotoAutographDraw.xaml", UriKind.Relative));
                                     }
                                 }
                                 else
