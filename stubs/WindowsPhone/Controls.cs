@@ -9,9 +9,7 @@ namespace System.Windows.Controls
     public class Control : FrameworkElement
     {
         public Brush Background { get; set; }
-        public Brush Foreground { get; set; }
         public double FontSize { get; set; }
-        public FontFamily FontFamily { get; set; }
 
         public bool Focus()
         {

@@ -14,14 +14,6 @@ namespace System.Windows.Navigation
 {
     public class NavigationEventArgs : EventArgs
     {
-        internal NavigationEventArgs(Uri uri, object content)
-        {
-            Uri = uri;
-            Content = content;
-        }
-
-        public Uri Uri { get; private set; }
-        public object Content { get; private set; }
     }
 
     public class NavigationContext
@@ -42,7 +34,7 @@ namespace System.Windows.Navigation
             Page = page;
         }
 
-        public Uri Source { get; private set; }
+        internal Uri Source { get; private set; }
         internal Microsoft.Phone.Controls.PhoneApplicationPage Page { get; private set; }
     }
 
@@ -56,16 +48,10 @@ namespace System.Windows.Navigation
         }
 
         public IEnumerable<JournalEntry> BackStack { get { return frame.BackStack; } }
-        public bool CanGoBack { get { return frame.CanGoBack; } }
 
         public bool Navigate(Uri source)
         {
             return frame.Navigate(source);
-        }
-
-        public void GoBack()
-        {
-            frame.GoBack();
         }
 
         public JournalEntry RemoveBackEntry()
@@ -123,11 +109,6 @@ namespace Microsoft.Phone.Controls
             return true;
         }
 
-        public void GoBack()
-        {
-            pending.Enqueue(GoBackNow);
-        }
-
         public JournalEntry RemoveBackEntry()
         {
             if (backStack.Count == 0) return null;
@@ -152,10 +133,10 @@ namespace Microsoft.Phone.Controls
         {
             JournalEntry entry = RemoveBackEntry();
             PhoneApplicationPage left = Content as PhoneApplicationPage;
-            if (left != null) left.OnNavigatedFrom(new NavigationEventArgs(entry.Source, entry.Page));
+            if (left != null) left.OnNavigatedFrom(new NavigationEventArgs());
             Content = entry.Page;
             CurrentSource = entry.Source;
-            entry.Page.OnNavigatedTo(new NavigationEventArgs(entry.Source, entry.Page));
+            entry.Page.OnNavigatedTo(new NavigationEventArgs());
         }
 
         void Show(Uri source)
@@ -179,12 +160,12 @@ namespace Microsoft.Phone.Controls
             PhoneApplicationPage left = Content as PhoneApplicationPage;
             if (left != null)
             {
-                left.OnNavigatedFrom(new NavigationEventArgs(source, page));
+                left.OnNavigatedFrom(new NavigationEventArgs());
                 backStack.Add(new JournalEntry(CurrentSource, left));
             }
             Content = page;
             CurrentSource = source;
-            page.OnNavigatedTo(new NavigationEventArgs(source, page));
+            page.OnNavigatedTo(new NavigationEventArgs());
             page.RaiseLoaded();
         }
     }

@@ -55,7 +55,6 @@ namespace System.Windows
             Height = double.NaN;
         }
 
-        public string Name { get; set; }
         public double Width { get; set; }
         public double Height { get; set; }
         // No layout pass: the actual size is the size that was set.

@@ -72,12 +72,7 @@ namespace System.Windows
                 if (attribute.IsNamespaceDeclaration) continue;
                 if (attribute.Name.Namespace == X)
                 {
-                    if (attribute.Name.LocalName == "Name")
-                    {
-                        names[attribute.Value] = target;
-                        FrameworkElement named = target as FrameworkElement;
-                        if (named != null) named.Name = attribute.Value;
-                    }
+                    if (attribute.Name.LocalName == "Name") names[attribute.Value] = target;
                     continue;
                 }
                 if (attribute.Name.Namespace != XNamespace.None) continue;

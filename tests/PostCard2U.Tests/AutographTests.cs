@@ -8,16 +8,10 @@ namespace PostCard2U.Tests
 {
     public class AutographTests : PhoneTest
     {
-        void OpenAutograph(string photo)
-        {
-            phone.Start();
-            Run("tap btnLongSig", "tap btnSelect", "pick " + photo);
-        }
-
         [Fact]
         public void ASignatureIsSavedOnThePhoto()
         {
-            OpenAutograph(Landscape);
+            OpenWithPhoto("btnLongSig", Landscape);
             Run("tap btnSettings", "tap btnBlue", "tap btnLeft", "tap btnCenter", "type txtMsg Best wishes", "tap btnClose",
                 "draw inkPresenter1 10,10 100,50 200,20", "tap btnCreate");
             Assert.Equal("/PhotoAutographDraw.xaml", phone.PageUri);
@@ -27,16 +21,13 @@ namespace PostCard2U.Tests
             Assert.Contains(Find<Canvas>("canvas1").Children.OfType<TextBlock>(), t => t.Text == "Best wishes" && t.FontSize == 33);
 
             Run("tap btnSave");
-            string saved = SavedPictures().Single();
-            Assert.StartsWith("Pcard_", saved);
-            Assert.Equal("1024x770", PictureSize(saved));
-            Assert.StartsWith("/PhotoNotificationMsgDraw.xaml?fn=Pcard_", phone.PageUri);
+            AssertSavedAndNotified("Pcard_", "1024x770");
         }
 
         [Fact]
         public void APortraitPhotoGivesAnUprightPostcard()
         {
-            OpenAutograph(Portrait);
+            OpenWithPhoto("btnLongSig", Portrait);
             Run("draw inkPresenter1 10,10 30,30", "tap btnCreate", "tap btnSave");
             Assert.Equal("720x1280", PictureSize(SavedPictures().Single()));
         }
@@ -44,7 +35,7 @@ namespace PostCard2U.Tests
         [Fact]
         public void CreateChecksAndBackKeepsOneStrokeADrag()
         {
-            OpenAutograph(Landscape);
+            OpenWithPhoto("btnLongSig", Landscape);
             Run("tap btnCreate");
             Assert.Equal(new[] { AppResources.MsgAddSignature }, phone.Messages);
             Run("draw inkPresenter1 10,10 30,30", "type txtWordSize 10", "tap btnCreate");
@@ -57,7 +48,7 @@ namespace PostCard2U.Tests
         [Fact]
         public void TheVariantPagesWorkOnTheStoredInput()
         {
-            OpenAutograph(Landscape);
+            OpenWithPhoto("btnLongSig", Landscape);
             Run("draw inkPresenter1 10,10 30,30", "tap btnCreate");
             phone.Start("/PivotPhotoAutographDraw.xaml");
             Assert.Equal(800, Find<Canvas>("canvas1").Width);

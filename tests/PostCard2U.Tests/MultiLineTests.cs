@@ -8,16 +8,10 @@ namespace PostCard2U.Tests
 {
     public class MultiLineTests : PhoneTest
     {
-        void OpenMultiLine(string photo)
-        {
-            phone.Start();
-            Run("tap btnMultiMsg", "tap btnSelect", "pick " + photo);
-        }
-
         [Fact]
         public void AMultiLineMessageIsSavedOnThePhoto()
         {
-            OpenMultiLine(Landscape);
+            OpenWithPhoto("btnMultiMsg", Landscape);
             Assert.Equal("Gray", Find<TextBox>("txtColor").Text);
             Run(@"type txtMsg Dear friend,\nsee you soon", "type txtFontSize 30", "tap btnBlue", "tap btnCreate2");
             Assert.Equal("/PhotoMsgDraw.xaml?fz=30", phone.PageUri);
@@ -26,16 +20,13 @@ namespace PostCard2U.Tests
             Assert.Equal(Colors.Blue, ((SolidColorBrush)message.Foreground).Color);
 
             Run("tap btnSave");
-            string saved = SavedPictures().Single();
-            Assert.StartsWith("Pcard_", saved);
-            Assert.Equal("1024x770", PictureSize(saved));
-            Assert.StartsWith("/PhotoNotificationMsgDraw.xaml?fn=Pcard_", phone.PageUri);
+            AssertSavedAndNotified("Pcard_", "1024x770");
         }
 
         [Fact]
         public void APortraitPhotoGivesAnUprightPostcard()
         {
-            OpenMultiLine(Portrait);
+            OpenWithPhoto("btnMultiMsg", Portrait);
             Run("type txtMsg Hi", "tap btnCreate2", "tap btnSave");
             Assert.Equal("720x1280", PictureSize(SavedPictures().Single()));
         }
@@ -43,7 +34,7 @@ namespace PostCard2U.Tests
         [Fact]
         public void CreateChecksItsInputs()
         {
-            OpenMultiLine(Landscape);
+            OpenWithPhoto("btnMultiMsg", Landscape);
             Run("type txtFontSize 10", "tap btnCreate2");
             Assert.Equal(new[] { AppResources.MsgWordSizeSuggestion }, phone.Messages);
             Run("type txtFontSize abc", "tap btnCreate2");
@@ -64,7 +55,7 @@ namespace PostCard2U.Tests
         [Fact]
         public void TheVariantPageSavesTheStoredInputToo()
         {
-            OpenMultiLine(Portrait);
+            OpenWithPhoto("btnMultiMsg", Portrait);
             Run("type txtMsg Hi", "tap btnCreate2");
             phone.Start("/PhotoMsgDraw2.xaml?fz=26");
             Run("tap btnSave");

@@ -2,6 +2,7 @@ using System;
 using System.Globalization;
 using System.IO;
 using System.Linq;
+using System.Windows.Controls;
 using System.Windows.Media.Imaging;
 using PhoneShell;
 using PostCard2U;
@@ -42,6 +43,13 @@ namespace PostCard2U.Tests
             return path;
         }
 
+        // Starts the app, taps a menu item and picks the photo for it.
+        protected void OpenWithPhoto(string menuButton, string photo)
+        {
+            phone.Start();
+            Run("tap " + menuButton, "tap btnSelect", "pick " + photo);
+        }
+
         // Runs the user's commands; none may fail. Returns what the last one showed.
         protected string Run(params string[] commands)
         {
@@ -73,6 +81,16 @@ namespace PostCard2U.Tests
                 picture.SetSource(file);
             }
             return picture.PixelWidth + "x" + picture.PixelHeight;
+        }
+
+        // The one saved picture has this start and size, and the notification page shows its name.
+        protected void AssertSavedAndNotified(string prefix, string size)
+        {
+            string saved = SavedPictures().Single();
+            Assert.StartsWith(prefix, saved);
+            Assert.Equal(size, PictureSize(saved));
+            Assert.StartsWith("/PhotoNotificationMsgDraw.xaml?fn=", phone.PageUri);
+            Assert.Equal(saved, Find<TextBlock>("txtBlkFilenm").Text + ".jpg");
         }
 
         public void Dispose()

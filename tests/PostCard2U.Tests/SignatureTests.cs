@@ -8,16 +8,10 @@ namespace PostCard2U.Tests
 {
     public class SignatureTests : PhoneTest
     {
-        void OpenSignature(string photo)
-        {
-            phone.Start();
-            Run("tap btnOneMsg", "tap btnSelect", "pick " + photo);
-        }
-
         [Fact]
         public void ARotatedMessageIsSavedOnThePhoto()
         {
-            OpenSignature(Landscape);
+            OpenWithPhoto("btnOneMsg", Landscape);
             Assert.Equal("Create", Find<Button>("btnCreate").Content);
             Run("tap btnSettings", "tap btnBlue", "tap btnClose", "type txtFontSize 33", "tap btn345", "type txtMsg With love", "tap btnCreate");
             Assert.Equal("/PivotPhotoMsgDraw2.xaml?fz=33", phone.PageUri);
@@ -28,16 +22,13 @@ namespace PostCard2U.Tests
             Assert.Equal(Colors.Blue, ((SolidColorBrush)message.Foreground).Color);
 
             Run("tap btnSave");
-            string saved = SavedPictures().Single();
-            Assert.StartsWith("Pcard_", saved);
-            Assert.Equal("1000x960", PictureSize(saved));
-            Assert.Equal(saved, Find<TextBlock>("txtBlkFilenm").Text + ".jpg");
+            AssertSavedAndNotified("Pcard_", "1000x960");
         }
 
         [Fact]
         public void APortraitPhotoGivesAnUprightPostcard()
         {
-            OpenSignature(Portrait);
+            OpenWithPhoto("btnOneMsg", Portrait);
             Run("tap btnGreen", "type txtFontSize 25", "tap btnzero", "tap btnCreate", "tap btnSave");
             Assert.Equal("720x1280", PictureSize(SavedPictures().Single()));
         }
@@ -45,7 +36,7 @@ namespace PostCard2U.Tests
         [Fact]
         public void CreateChecksItsInputs()
         {
-            OpenSignature(Landscape);
+            OpenWithPhoto("btnOneMsg", Landscape);
             Run("type txtFontSize 10", "tap btnCreate");
             Assert.Equal(new[] { AppResources.MsgWordSizeSuggestion }, phone.Messages);
             Run("type txtFontSize 30", "type txtAngle 400", "tap btnCreate");
@@ -61,7 +52,7 @@ namespace PostCard2U.Tests
         [Fact]
         public void TheVariantPageComposesTheStoredInput()
         {
-            OpenSignature(Landscape);
+            OpenWithPhoto("btnOneMsg", Landscape);
             Run("tap btnRed", "type txtFontSize 30", "tap btn3", "type txtMsg Hi", "tap btnCreate");
             phone.Start("/PivotPhotoMsgDraw.xaml?fz=30");
             Assert.Equal("/PivotPhotoMsgDraw.xaml?fz=30", phone.PageUri);

@@ -8,16 +8,10 @@ namespace PostCard2U.Tests
 {
     public class SketchTests : PhoneTest
     {
-        void OpenSketch(string photo)
-        {
-            phone.Start();
-            Run("tap btnSignOnPhoto", "tap btnSelect", "pick " + photo);
-        }
-
         [Fact]
         public void ASketchWithAMessageIsSavedAtTheDefaultSize()
         {
-            OpenSketch(Landscape);
+            OpenWithPhoto("btnSignOnPhoto", Landscape);
             Assert.Equal(1280, Find<InkPresenter>("myInk").Width);
             Run("tap btnSettings", "tap btnRed", "tap btnClose2", "tap btnModeToggle", "draw myInk 10,10 50,50 90,60", "draw myInk 100,100 120,140");
             Assert.Equal(2, Find<InkPresenter>("myInk").Strokes.Count);
@@ -30,16 +24,13 @@ namespace PostCard2U.Tests
             Assert.Equal(30, message.FontSize);
 
             Run("tap btnSave");
-            string saved = SavedPictures().Single();
-            Assert.StartsWith("Draw_", saved);
-            Assert.Equal("1280x960", PictureSize(saved));
-            Assert.Equal("/PhotoNotificationMsgDraw.xaml?fn=" + saved.Replace(".jpg", ""), phone.PageUri);
+            AssertSavedAndNotified("Draw_", "1280x960");
         }
 
         [Fact]
         public void TheOriginalSizeSavesASmallerPicture()
         {
-            OpenSketch(Landscape);
+            OpenWithPhoto("btnSignOnPhoto", Landscape);
             Run("tap btnModeToggle", "draw myInk 10,10 50,50", "tap btnSettings", "tap chkUserSize", "tap btnClose2");
             Assert.False(Find<CheckBox>("chkDefaultSize").IsChecked);
             Run("tap btnAddMsg", "type txtMsg Hi", "tap btnClose", "tap btnCreate", "tap btnSave");
@@ -49,7 +40,7 @@ namespace PostCard2U.Tests
         [Fact]
         public void DrawingUndoRedoPanAndTheChecks()
         {
-            OpenSketch(Portrait);
+            OpenWithPhoto("btnSignOnPhoto", Portrait);
             Run("tap btnCreate");
             Assert.Equal(new[] { AppResources.MsgDrawSomething }, phone.Messages);
 
@@ -80,7 +71,7 @@ namespace PostCard2U.Tests
         [Fact]
         public void TheVariantDrawingPageReachesTheSamePostcard()
         {
-            OpenSketch(Portrait);
+            OpenWithPhoto("btnSignOnPhoto", Portrait);
             phone.Start("/DescribeByDrawing1.xaml");
             Run("tap btnColorPanel", "tap btnBlue", "tap btnClose2", "tap ModeToggle", "draw myInk 10,10 40,40", "tap btnSave");
             Assert.Equal("/Photo_ViewAndMsg.xaml", phone.PageUri);

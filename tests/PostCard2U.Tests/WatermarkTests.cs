@@ -7,16 +7,10 @@ namespace PostCard2U.Tests
 {
     public class WatermarkTests : PhoneTest
     {
-        void OpenWatermark(string photo)
-        {
-            phone.Start();
-            Run("tap btnWaterMark", "tap btnSelect", "pick " + photo);
-        }
-
         [Fact]
         public void AWatermarkedPhotoIsSavedAtTheChosenSize()
         {
-            OpenWatermark(Landscape);
+            OpenWithPhoto("btnWaterMark", Landscape);
             Run("tap btnSettings", "tap chkLarge", "tap btnBlue", "tap btnClose", "tap btnBR", "type txtMsg Greetings", "type txtFontSize 30", "tap btnCreate");
             Assert.Equal("/PhotoWaterMarkMsgDraw2.xaml?fz=30", phone.PageUri);
             TextBlock message = Find<Canvas>("canvas1").Children.OfType<TextBlock>().First();
@@ -25,10 +19,7 @@ namespace PostCard2U.Tests
             Assert.Equal("Blue", ((System.Windows.Media.SolidColorBrush)message.Foreground).Color.ToString());
 
             Run("tap btnSave");
-            string saved = SavedPictures().Single();
-            Assert.StartsWith("WM_", saved);
-            Assert.Equal("1024x770", PictureSize(saved));
-            Assert.Equal(saved, Find<TextBlock>("txtBlkFilenm").Text + ".jpg");
+            AssertSavedAndNotified("WM_", "1024x770");
             Run("back");
             Assert.Equal("/MainPage.xaml", phone.PageUri);
         }
@@ -36,7 +27,7 @@ namespace PostCard2U.Tests
         [Fact]
         public void APortraitPhotoOfMediumSizeIsSavedUpright()
         {
-            OpenWatermark(Portrait);
+            OpenWithPhoto("btnWaterMark", Portrait);
             Run("tap chkMedium", "tap btnTL", "tap btnCreate", "tap btnSave");
             Assert.Equal("480x800", PictureSize(SavedPictures().Single()));
         }
@@ -44,7 +35,7 @@ namespace PostCard2U.Tests
         [Fact]
         public void CreateChecksItsInputs()
         {
-            OpenWatermark(Landscape);
+            OpenWithPhoto("btnWaterMark", Landscape);
             Run("tap btnCreate");
             Assert.Equal(new[] { AppResources.MsgSelectionPosition }, phone.Messages);
             Run("tap btnCenter", "tap btnCreate");
@@ -60,7 +51,7 @@ namespace PostCard2U.Tests
         [Fact]
         public void CancellingTheSaveQuestionSavesNothing()
         {
-            OpenWatermark(Landscape);
+            OpenWithPhoto("btnWaterMark", Landscape);
             Run("tap chkLarge", "tap btnTC", "tap btnCreate", "answer cancel", "tap btnSave");
             Assert.Empty(SavedPictures());
             Assert.Equal("/PhotoWaterMarkMsgDraw2.xaml?fz=26", phone.PageUri);
@@ -69,7 +60,7 @@ namespace PostCard2U.Tests
         [Fact]
         public void TheVariantPageSavesTheStoredInputToo()
         {
-            OpenWatermark(Landscape);
+            OpenWithPhoto("btnWaterMark", Landscape);
             Run("tap chkMedium", "tap btnBL", "tap btnCreate");
             phone.Start("/PhotoWaterMarkMsgDraw.xaml?fz=26");
             Run("tap btnSave");
