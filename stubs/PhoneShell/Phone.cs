@@ -93,7 +93,7 @@ namespace PhoneShell
             {
                 case "show": shown.Append(Show()); break;
                 case "tap": error = Act(() => Tap(name)); break;
-                case "type": error = Act(() => Find<TextBox>(name).Text = (rest ?? "").Replace("\\n", "\n")); break;
+                case "type": error = Act(() => Find<TextBox>(name).Text = rest.Replace("\\n", "\n")); break;
                 case "draw": error = Act(() => Find<UIElement>(name).Drag(Points(rest))); break;
                 case "pick": error = Act(() => Pick(name)); break;
                 case "answer": MessageBox.Answer = name == "cancel" ? MessageBoxResult.Cancel : MessageBoxResult.OK; break;
