@@ -129,11 +129,16 @@ namespace System.Windows.Controls
                 string changed = value ?? "";
                 if (changed == text) return;
                 text = changed;
-                if (TextChanged != null) TextChanged(this, new TextChangedEventArgs());
+                RaiseTextChanged();
             }
         }
 
         public event TextChangedEventHandler TextChanged;
+
+        internal void RaiseTextChanged()
+        {
+            if (TextChanged != null) TextChanged(this, new TextChangedEventArgs());
+        }
     }
 
     public class Button : ContentControl

@@ -68,6 +68,8 @@ namespace Microsoft.Phone.Controls
     public class PhoneApplicationPage : Page
     {
         internal PhoneApplicationFrame Frame;
+        // Text boxes whose text the page's XAML sets: the phone raises TextChanged for that text when the page is first shown.
+        internal List<TextBox> XamlTextBoxes = new List<TextBox>();
 
         public SupportedPageOrientation SupportedOrientations { get; set; }
         public NavigationService NavigationService { get { return Frame == null ? null : Frame.Service; } }
@@ -167,6 +169,7 @@ namespace Microsoft.Phone.Controls
             CurrentSource = source;
             page.OnNavigatedTo(new NavigationEventArgs());
             page.RaiseLoaded();
+            foreach (TextBox box in page.XamlTextBoxes) box.RaiseTextChanged();
         }
     }
 

@@ -93,6 +93,7 @@ namespace System.Windows
                 if (property == null || !property.CanWrite) continue;
                 object value = Value(attribute.Value, property.PropertyType);
                 if (value != null) property.SetValue(target, value);
+                if (target is TextBox && name == "Text" && component is PhoneApplicationPage) ((PhoneApplicationPage)component).XamlTextBoxes.Add((TextBox)target);
             }
 
             foreach (XElement child in element.Elements())

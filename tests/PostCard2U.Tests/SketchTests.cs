@@ -16,6 +16,7 @@ namespace PostCard2U.Tests
             Run("tap btnSettings", "tap btnRed", "tap btnClose2", "tap btnModeToggle", "draw myInk 10,10 50,50 90,60", "draw myInk 100,100 120,140");
             Assert.Equal(2, Find<InkPresenter>("myInk").Strokes.Count);
             Assert.Equal(Colors.Red, Find<InkPresenter>("myInk").Strokes[0].DrawingAttributes.Color);
+            Assert.Equal(8, Find<InkPresenter>("myInk").Strokes[0].DrawingAttributes.Width);
             Assert.Equal(3, Find<InkPresenter>("myInk").Strokes[0].StylusPoints.Count);
             Run("tap btnAddMsg", "type txtMsg Hello there", "type txtSize2 30", "tap btnClose", "tap btnCreate");
             Assert.Equal("/Photo_ViewAndMsg.xaml", phone.PageUri);
