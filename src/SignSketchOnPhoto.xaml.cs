@@ -40,6 +40,7 @@ namespace PostCard2U
                 g_strLanCode = AppStore.LanCode;
                 //initialize draw mode
                 b_DrawMode = false;
+                btnModeToggle.Content = "Pan Mode";
 
                 //configure the draw color
                 if (g_strLanCode == "ja-JP")
@@ -198,7 +199,7 @@ namespace PostCard2U
                             }
                             else
                             {
-                                btnModeToggle.Content = "Pan Mode";
+                                btnModeToggle.Content = g_strLanCode == "ja-JP" ? "パンモード" : g_strLanCode == "zh-CN" ? "平移模式" : "Pan Mode";
                                 b_DrawMode = false;
                             }
                             MessageBox.Show(PostCard2U.Resources.AppResources.MsgNumberForLineThickness);
@@ -311,6 +312,7 @@ namespace PostCard2U
                 if (ok == MessageBoxResult.OK)
                 {
                     myInk.Strokes.Clear();
+                    HasSomethingBeenDrawn = false;
                 }
             }
             catch (Exception)

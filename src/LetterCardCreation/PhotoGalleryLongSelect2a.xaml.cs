@@ -393,7 +393,7 @@ namespace PostCard2U
             try
             {
                 txtBlkColor.Text = "Gray"; txtColor.Text = "Gray";
-                g_UserColor = Colors.DarkGray;
+                g_UserColor = Colors.Gray;
             }
             catch (Exception g)
             { MessageBox.Show("Setting error. Try Again." + g.Message); }

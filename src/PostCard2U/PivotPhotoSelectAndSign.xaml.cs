@@ -49,7 +49,7 @@ namespace PostCard2U
                 {
                     // display selected image
                     BitmapImage objBitmapImage = new BitmapImage();
-                    objBitmapImage.CreateOptions = BitmapCreateOptions.BackgroundCreation;
+                    objBitmapImage.CreateOptions = BitmapCreateOptions.DelayCreation;
                     objBitmapImage.SetSource(ImageStore.imageStream);
 
                     int n_width, n_height;
@@ -91,7 +91,7 @@ namespace PostCard2U
                     else
                     {
                         // landscape
-                        txtBlkPhotoSize.Text = "Landscape";
+                        txtBlkPhotoSize.Text = g_strLanCode == "ja-JP" ? "風景" : g_strLanCode == "zh-CN" ? "景观" : "Landscape";
                     }
 
                     ImgSelected.Source = objBitmapImage;

@@ -39,6 +39,8 @@ namespace PostCard2U
                int n = r.Next(1, 100);
                strFilenm = "Pcard_" + string.Format("{0:ddd, MMM d, yyyy}", DateTime.Today)+"_"+ n;
 
+               canvas1.Children.Clear();
+               canvas1.Children.Add(image1);
                CheckImageSize();
            }
            catch (Exception ex)
@@ -175,7 +177,6 @@ namespace PostCard2U
       try
       {
       int setPosition = Int32.Parse(ColorStore.m_SignPosition);
-      MessageBox.Show("Position :"+setPosition.ToString());
       int setFontsize = Int32.Parse(ColorStore.m_WordFontSize);
       //Create rectangle
        Rectangle r = new Rectangle();
@@ -272,7 +273,7 @@ namespace PostCard2U
          try
          {
            //ask person want to save
-             MessageBoxResult dr = MessageBox.Show(AppResources.MsgWantToSavePhoto, "Photo", MessageBoxButton.OK);
+             MessageBoxResult dr = MessageBox.Show(AppResources.MsgWantToSavePhoto, "Photo", MessageBoxButton.OKCancel);
              if (dr == MessageBoxResult.OK)
              {
                  getStreamFromCanvas(canvas1);

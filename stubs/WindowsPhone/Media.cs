@@ -2,6 +2,7 @@
 // Windows Phone 7.1, and for Microsoft.Xna.Framework.Media: only what PostCard2U uses. Pictures are read
 // and written with SkiaSharp; nothing is rendered, so a saved picture is blank white at the asked size.
 using System;
+using System.Collections.Generic;
 using System.IO;
 using System.Reflection;
 using SkiaSharp;
@@ -142,6 +143,15 @@ namespace System.Windows.Media.Imaging
         public Uri UriSource { get; set; }
         public BitmapCreateOptions CreateOptions { get; set; }
 
+        // BackgroundCreation decodes on another thread: the size reads 0 until the frame is idle.
+        static readonly List<Action> decoding = new List<Action>();
+
+        internal static void FinishDecoding()
+        {
+            foreach (Action done in decoding) done();
+            decoding.Clear();
+        }
+
         // Reads the picture's size; a seekable stream is read from its start.
         public void SetSource(Stream streamSource)
         {
@@ -151,8 +161,10 @@ namespace System.Windows.Media.Imaging
             using (SKCodec codec = SKCodec.Create(new SKMemoryStream(copy.ToArray())))
             {
                 if (codec == null) throw new ArgumentException("The stream is not a picture.");
-                PixelWidth = codec.Info.Width;
-                PixelHeight = codec.Info.Height;
+                SKImageInfo info = codec.Info;
+                Action done = () => { PixelWidth = info.Width; PixelHeight = info.Height; };
+                if (CreateOptions == BitmapCreateOptions.BackgroundCreation) decoding.Add(done);
+                else done();
             }
         }
     }

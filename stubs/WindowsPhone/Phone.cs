@@ -128,9 +128,11 @@ namespace Microsoft.Phone.Controls
             finally
             {
                 pending.Clear();
+                System.Windows.Media.Imaging.BitmapImage.FinishDecoding();
             }
         }
 
+        // Going back shows the page that was left: it gets OnNavigatedTo, then Loaded, as on the phone.
         internal void GoBackNow()
         {
             JournalEntry entry = RemoveBackEntry();
@@ -139,6 +141,7 @@ namespace Microsoft.Phone.Controls
             Content = entry.Page;
             CurrentSource = entry.Source;
             entry.Page.OnNavigatedTo(new NavigationEventArgs());
+            entry.Page.RaiseLoaded();
         }
 
         void Show(Uri source)

@@ -243,6 +243,7 @@ namespace PostCard2U
                 if (answer == MessageBoxResult.OK)
                 {
                     myInk.Strokes.Clear();
+                    HasSomethingBeenDrawn = false;
                 }
             }
             catch (Exception ed)
@@ -280,12 +281,13 @@ namespace PostCard2U
                 }
                 else
                 {
-
+                    int lastSz = FontSz;
                     FontSz = int.Parse(txtSize.Text);
 
                     if (FontSz <= 0)
                     {
                         MessageBox.Show("Please enter number greater than 0 for line Size.");
+                        FontSz = lastSz;
                         txtSize.Text = "";
                     }
                     else if (FontSz > 50)
@@ -298,6 +300,7 @@ namespace PostCard2U
                         }
                         else
                         {
+                            FontSz = lastSz;
                             txtSize.Text = "";
                         }
 

@@ -136,7 +136,7 @@ namespace PostCard2U
                     }
                     else
                     {
-                        txtBlkPhotoMode.Text = "Landscape"; 
+                        txtBlkPhotoMode.Text = g_strLanCode == "ja-JP" ? "風景" : g_strLanCode == "zh-CN" ? "景观" : "Landscape";
                     }
 
                     //Registering mouse events
@@ -949,18 +949,28 @@ namespace PostCard2U
                 switch (txtColor.Text)
                 {
                     case "Gray":
+                    case "グレー色":
+                    case "灰色":
                         g_UserColor = Colors.Gray;
                         break;
                     case "Blue":
+                    case "青の色":
+                    case "蓝色":
                         g_UserColor = Colors.Blue;
                         break;
                     case "Green":
+                    case "緑の色":
+                    case "绿色":
                         g_UserColor = Colors.Green;
                         break;
                     case "Brown":
+                    case "ブラウン色":
+                    case "棕色":
                         g_UserColor = Colors.Brown;
                         break;
                     case "Black":
+                    case "ブラックカラー":
+                    case "黑色":
                         g_UserColor = Colors.Black;
                         break;
                     case "Yellow":
@@ -970,12 +980,18 @@ namespace PostCard2U
                         g_UserColor = Colors.Purple;
                         break;
                     case "Orange":
+                    case "オレンジ色":
+                    case "橙色":
                         g_UserColor = Colors.Orange;
                         break;
                     case "Magenta":
+                    case " ピンクカラー":
+                    case "粉红色":
                         g_UserColor = Colors.Magenta;
                         break;
                     case "Red":
+                    case "レッドカラー":
+                    case "红色":
                         g_UserColor = Colors.Red;
                         break;
                     case "DarkGray":
