@@ -49,6 +49,8 @@ namespace PostCard2U
 
                 strFilenm = "Pcard_" + String.Format("{0:ddd, MMM d, yyyy}", DateTime.Today) + "_" + intr; ;
 
+                canvas1.Children.Clear();
+                canvas1.Children.Add(image1);
                 CheckImageSize();
             }
             catch (Exception )
@@ -273,7 +275,7 @@ namespace PostCard2U
         {
             try
             {
-                MessageBoxResult mbr = MessageBox.Show(PostCard2U.Resources.AppResources.MsgWantToSavePhoto, "Photo", MessageBoxButton.OK);
+                MessageBoxResult mbr = MessageBox.Show(PostCard2U.Resources.AppResources.MsgWantToSavePhoto, "Photo", MessageBoxButton.OKCancel);
 
                 if (mbr == MessageBoxResult.OK)
                 {

@@ -57,6 +57,7 @@ namespace PostCard2U
             {
                 if (e.TaskResult == TaskResult.OK)
                 {
+                    if (ImageStore.imageStream != null) ImageStore.imageStream.Dispose();
                     ImageStore.imageStream = e.ChosenPhoto;
                     NavigationService.Navigate(new Uri("/" + strNextPage, UriKind.Relative));
                 }

@@ -55,6 +55,7 @@ namespace PostCard2U
                 strFilenm = "WM_" + string.Format("{0:ddd, MMM d, yyyy}", DateTime.Today) + "_" + iRndNum;
                 strWMPassInPostion = ColorStore.strPosition;
 
+                canvas1.Children.Clear();
                 CheckImageSize();
             }
             catch (Exception ex)

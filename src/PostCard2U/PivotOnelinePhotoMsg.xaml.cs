@@ -108,7 +108,7 @@ namespace PostCard2U
                     }
                     else
                     {
-                        txtBlkPhotoStyle.Text = "Landscape";
+                        txtBlkPhotoStyle.Text = g_strLanCode == "ja-JP" ? "風景" : g_strLanCode == "zh-CN" ? "景观" : "Landscape";
                     }
 
 
@@ -920,6 +920,7 @@ namespace PostCard2U
 
                     ImgSelected.Source = bmp;
 
+                    if (ImageStore.imageStream != null) ImageStore.imageStream.Dispose();
                     ImageStore.imageStream = e.ChosenPhoto;
 
 
@@ -929,7 +930,7 @@ namespace PostCard2U
             }
             catch (Exception ex)
             {
-
+                MessageBox.Show(PostCard2U.Resources.AppResources.MsgTryAgain, "", MessageBoxButton.OK);
             }
         }
 

@@ -54,9 +54,11 @@ namespace PostCard2U.Tests
         {
             OpenWithPhoto("btnOneMsg", Landscape);
             Run("tap btnRed", "type txtFontSize 30", "tap btn3", "type txtMsg Hi", "tap btnCreate");
+            ColorStore.m_SelectFontFamily = "Georgia";
             phone.Start("/PivotPhotoMsgDraw.xaml?fz=30");
             Assert.Equal("/PivotPhotoMsgDraw.xaml?fz=30", phone.PageUri);
-            Assert.Contains(Find<Canvas>("canvas1").Children.OfType<TextBlock>(), t => t.Text == "Hi");
+            TextBlock message = Find<Canvas>("canvas1").Children.OfType<TextBlock>().Single(t => t.Text == "Hi");
+            Assert.Equal("Georgia", message.FontFamily.Source);
             Run("tap btnSave");
             Assert.StartsWith("Pcard_", SavedPictures().Single());
         }

@@ -30,6 +30,7 @@ namespace PostCard2U
                 // To disable the Orientation 
                 SupportedOrientations = SupportedPageOrientation.Landscape;
                 // Call the Draw Method
+                canvas1.Children.Clear();
                 DrawPhotoNow();
 
             }

@@ -59,6 +59,8 @@ namespace PostCard2U
                 ChkImgH = g_bmi.PixelHeight;
                 image1.Source = g_bmi;
 
+                canvas1.Children.Clear();
+                canvas1.Children.Add(image1);
                 CheckImageSize();
             }
             catch (Exception myException)
@@ -115,6 +117,7 @@ namespace PostCard2U
                 TextBlock txtBlkMessage = new TextBlock();
                 txtBlkMessage.Text = ColorStore.m_EnterMsg;
                 txtBlkMessage.FontSize = intFontsize;
+                txtBlkMessage.FontFamily = new System.Windows.Media.FontFamily(strFontFamily);
                 txtBlkMessage.TextWrapping = TextWrapping.Wrap;
                 txtBlkMessage.Foreground = new SolidColorBrush(ColorStore.m_Color);
                 txtBlkMessage.Width = 920;
@@ -279,7 +282,7 @@ namespace PostCard2U
         {
             try
             {
-                MessageBoxResult result = MessageBox.Show(PostCard2U.Resources.AppResources.MsgWantToSavePhoto, "", MessageBoxButton.OK);
+                MessageBoxResult result = MessageBox.Show(PostCard2U.Resources.AppResources.MsgWantToSavePhoto, "", MessageBoxButton.OKCancel);
                 if (result == MessageBoxResult.OK)
                 {
                     getStreamFromCanvas(canvas1);

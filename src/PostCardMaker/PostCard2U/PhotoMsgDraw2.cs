@@ -46,6 +46,8 @@ namespace PostCard2U
                 int i = rnd.Next(1, 100);
                 intFontsize = int.Parse(strFontSize);
                 strFilenm = "Pcard_" + string.Format("{0:ddd, MMM d, yyyy}", DateTime.Today) + "_" + i;
+                canvas1.Children.Clear();
+                canvas1.Children.Add(image1);
                 CheckImageSize();
             }
             catch (Exception)

@@ -70,6 +70,7 @@ namespace PostCard2U
                     ChkImgH = g_bmi.PixelHeight;
                     image1.Source = g_bmi;
                     
+                    canvas1.Children.Clear();
                     CheckImageSize();
                 }
                 else

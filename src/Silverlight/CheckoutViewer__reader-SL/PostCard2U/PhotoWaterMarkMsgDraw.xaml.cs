@@ -57,6 +57,8 @@ namespace PostCard2U
 
                 strWMPassInPostion = ColorStore.strPosition;
 
+                canvas1.Children.Clear();
+                canvas1.Children.Add(image1);
                 CheckImageSize();
             }
             catch (Exception)
@@ -484,7 +486,7 @@ namespace PostCard2U
         {
             try
             {
-                MessageBoxResult mBox = MessageBox.Show(AppResources.MsgWantToSavePhoto,"", MessageBoxButton.OK);
+                MessageBoxResult mBox = MessageBox.Show(AppResources.MsgWantToSavePhoto,"", MessageBoxButton.OKCancel);
 
                 if (mBox == MessageBoxResult.OK)
                 {

@@ -36,6 +36,8 @@ namespace PostCard2U
             try
             {
                 btnSave.Focus();
+                canvas1.Children.Clear();
+                canvas1.Children.Add(image1);
                 g_strm = ImageStore.image2Stream;
 
                 if (g_strm != null)
@@ -460,7 +462,7 @@ namespace PostCard2U
                 Canvas.SetTop(img, 15);
 
                 Canvas.SetLeft(tb1, 65);
-                Canvas.SetTop(tb1, img.Height + 60);
+                Canvas.SetTop(tb1, img.Height + 35);
 
                 Canvas.SetLeft(tb, 65);
                 Canvas.SetTop(tb, img.Height + 75);
