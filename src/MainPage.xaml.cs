@@ -48,9 +48,9 @@ namespace PostCard2U
         {
             try
             {
-                String strdrawcard = "PhotoMsgSelect.xaml";
-                string myname = txtBlkMultiLine.Text;
-                NavigationService.Navigate(new Uri("/PhotoMsgPicSelect.xaml?TN=" + myname + "&PN=" + strdrawcard, UriKind.Relative));
+                String strNextPage = "PhotoMsgSelect.xaml";
+                string strTitle = txtBlkMultiLine.Text;
+                NavigationService.Navigate(new Uri("/PhotoMsgPicSelect.xaml?TN=" + strTitle + "&PN=" + strNextPage, UriKind.Relative));
             }
             catch (Exception objEx)
             {
@@ -63,10 +63,10 @@ namespace PostCard2U
         {
             try
             {
-                string strdrawcard = "PivotOnelinePhotoMsg.xaml";
-                string myname = "";
-                myname = txtBlkWaterMark.Text;
-                NavigationService.Navigate(new Uri("/PhotoMsgPicSelect.xaml?TN=" + myname + "&PN=" + strdrawcard, UriKind.Relative));
+                string strNextPage = "PivotOnelinePhotoMsg.xaml";
+                string strTitle = "";
+                strTitle = txtBlkWaterMark.Text;
+                NavigationService.Navigate(new Uri("/PhotoMsgPicSelect.xaml?TN=" + strTitle + "&PN=" + strNextPage, UriKind.Relative));
             }
             catch (Exception objEx)
             {
@@ -79,9 +79,9 @@ namespace PostCard2U
         {
             try
             {
-                String strdrawcard = "PivotPhotoSelectAndSign.xaml";
-                string myname = txtBlkRotateLine.Text;
-                NavigationService.Navigate(new Uri("/PhotoMsgPicSelect.xaml?TN=" + myname + "&PN=" + strdrawcard, UriKind.Relative));
+                String strNextPage = "PivotPhotoSelectAndSign.xaml";
+                string strTitle = txtBlkRotateLine.Text;
+                NavigationService.Navigate(new Uri("/PhotoMsgPicSelect.xaml?TN=" + strTitle + "&PN=" + strNextPage, UriKind.Relative));
             }
             catch (Exception objEx)
             {
@@ -94,9 +94,9 @@ namespace PostCard2U
         {
             try
             {
-                String strdrawcard = "SignSketchOnPhoto.xaml";
-                string myname = txtBlkSignOnPhoto.Text;
-                NavigationService.Navigate(new Uri("/PhotoMsgPicSelect.xaml?TN=" + myname + "&PN=" + strdrawcard, UriKind.Relative));
+                String strNextPage = "SignSketchOnPhoto.xaml";
+                string strTitle = txtBlkSignOnPhoto.Text;
+                NavigationService.Navigate(new Uri("/PhotoMsgPicSelect.xaml?TN=" + strTitle + "&PN=" + strNextPage, UriKind.Relative));
             }
             catch (Exception objEx)
             {

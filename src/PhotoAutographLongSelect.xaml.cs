@@ -96,12 +96,12 @@ namespace PostCard2U
                 if (stream != null)
                 {
                     //Displaying the photo on image control
-                    BitmapImage speichern = new BitmapImage();
-                    speichern.CreateOptions = BitmapCreateOptions.DelayCreation;
-                    speichern.SetSource(ImageStore.imageStream);
+                    BitmapImage bmp = new BitmapImage();
+                    bmp.CreateOptions = BitmapCreateOptions.DelayCreation;
+                    bmp.SetSource(ImageStore.imageStream);
 
-                    IntWidth = (int)speichern.PixelWidth;
-                    IntHeight = (int)speichern.PixelHeight;
+                    IntWidth = (int)bmp.PixelWidth;
+                    IntHeight = (int)bmp.PixelHeight;
 
                     //Orientation of photo
                     if (IntWidth > IntHeight)
@@ -147,7 +147,7 @@ namespace PostCard2U
                     inkPresenter1.MouseLeftButtonDown += new MouseButtonEventHandler(inkPresenter1_MouseLeftButtonDown);
                     inkPresenter1.MouseLeftButtonUp += new MouseButtonEventHandler(inkPresenter1_MouseLeftButtonUp);
 
-                    this.image1.Source = speichern;
+                    this.image1.Source = bmp;
                 }
                 else
                 {

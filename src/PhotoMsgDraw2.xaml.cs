@@ -116,23 +116,23 @@ namespace PostCard2U
                 recControl.Width = 1024.0;
                 recControl.Height = 770.0;
 
-                SolidColorBrush brushPB = new SolidColorBrush();
-                brushPB.Color = Colors.Gray;
+                SolidColorBrush brushFrame = new SolidColorBrush();
+                brushFrame.Color = Colors.Gray;
 
                 SolidColorBrush recBrushframe = new SolidColorBrush();
                 recBrushframe.Color = Colors.Black;
 
                 recControl.StrokeThickness = 4;
-                recControl.Stroke = brushPB;
+                recControl.Stroke = brushFrame;
 
-                TextBlock txtPB = new TextBlock();
-                txtPB.Text = ColorStore.m_EnterMsg;
-                txtPB.FontSize = intFontsize;
-                txtPB.FontFamily = new System.Windows.Media.FontFamily("Segoe WP");
-                txtPB.TextWrapping = System.Windows.TextWrapping.Wrap;
-                txtPB.Foreground = new SolidColorBrush(ColorStore.m_Color);
-                txtPB.Width = 944;
-                txtPB.Height = 140;
+                TextBlock txtMsg = new TextBlock();
+                txtMsg.Text = ColorStore.m_EnterMsg;
+                txtMsg.FontSize = intFontsize;
+                txtMsg.FontFamily = new System.Windows.Media.FontFamily("Segoe WP");
+                txtMsg.TextWrapping = System.Windows.TextWrapping.Wrap;
+                txtMsg.Foreground = new SolidColorBrush(ColorStore.m_Color);
+                txtMsg.Width = 944;
+                txtMsg.Height = 140;
 
                 TextBlock txtDate = new TextBlock();
                 txtDate.Text = string.Format("{0:ddd, MMM d, yyyy}", DateTime.Today);
@@ -149,15 +149,15 @@ namespace PostCard2U
                 Canvas.SetLeft(txtDate, 40);
                 Canvas.SetTop(txtDate, imgPhoto.Height + 35);
 
-                Canvas.SetLeft(txtPB, 40);
-                Canvas.SetTop(txtPB, imgPhoto.Height + 75);
+                Canvas.SetLeft(txtMsg, 40);
+                Canvas.SetTop(txtMsg, imgPhoto.Height + 75);
 
                 Canvas.SetLeft(recControl, 0);
                 Canvas.SetTop(recControl, 0);
 
                 canvas1.Background = new SolidColorBrush(Colors.White);
                 canvas1.Children.Add(imgPhoto);
-                canvas1.Children.Add(txtPB);
+                canvas1.Children.Add(txtMsg);
                 canvas1.Children.Add(txtDate);
                 canvas1.Children.Add(recControl);
             }
@@ -180,14 +180,14 @@ namespace PostCard2U
                 g_imgH = 1067;
                 imgPhoto.Source = g_bmi;
 
-                TextBlock txtPB = new TextBlock();
-                txtPB.Text = ColorStore.m_EnterMsg;
-                txtPB.FontSize = intFontsize;
-                txtPB.FontFamily = new System.Windows.Media.FontFamily("Arial");
-                txtPB.TextWrapping = System.Windows.TextWrapping.Wrap;
-                txtPB.Foreground = new SolidColorBrush(ColorStore.m_Color);
-                txtPB.Width = 640;
-                txtPB.Height = 100;
+                TextBlock txtMsg = new TextBlock();
+                txtMsg.Text = ColorStore.m_EnterMsg;
+                txtMsg.FontSize = intFontsize;
+                txtMsg.FontFamily = new System.Windows.Media.FontFamily("Arial");
+                txtMsg.TextWrapping = System.Windows.TextWrapping.Wrap;
+                txtMsg.Foreground = new SolidColorBrush(ColorStore.m_Color);
+                txtMsg.Width = 640;
+                txtMsg.Height = 100;
 
                 TextBlock txtDate = new TextBlock();
                 txtDate.Text = string.Format("{0:ddd, MMM d, yyyy}", DateTime.Today);
@@ -207,14 +207,14 @@ namespace PostCard2U
                 recControl.Width = 720.0;
                 recControl.Height = 1280.0;
 
-                SolidColorBrush brushPB = new SolidColorBrush();
-                brushPB.Color = Colors.Gray;
+                SolidColorBrush brushFrame = new SolidColorBrush();
+                brushFrame.Color = Colors.Gray;
 
                 SolidColorBrush recBrushframe = new SolidColorBrush();
                 recBrushframe.Color = Colors.Black;
 
                 recControl.StrokeThickness = 4;
-                recControl.Stroke = brushPB;
+                recControl.Stroke = brushFrame;
 
                 Canvas.SetLeft(imgPhoto, 40);
                 Canvas.SetTop(imgPhoto, 15);
@@ -222,15 +222,15 @@ namespace PostCard2U
                 Canvas.SetLeft(txtDate, 40);
                 Canvas.SetTop(txtDate, imgPhoto.Height + 35);
 
-                Canvas.SetLeft(txtPB, 40);
-                Canvas.SetTop(txtPB, imgPhoto.Height + 75);
+                Canvas.SetLeft(txtMsg, 40);
+                Canvas.SetTop(txtMsg, imgPhoto.Height + 75);
 
                 Canvas.SetLeft(recControl, 0);
                 Canvas.SetTop(recControl, 0);
 
                 canvas1.Background = new SolidColorBrush(Colors.White);
                 canvas1.Children.Add(imgPhoto);
-                canvas1.Children.Add(txtPB);
+                canvas1.Children.Add(txtMsg);
                 canvas1.Children.Add(txtDate);
                 canvas1.Children.Add(recControl);
             }

@@ -25,7 +25,7 @@ namespace PostCard2U
         BitmapImage g_bmi;
         string strFontSize;
         int intFontsize;
-        string strWMPassInPostion;
+        string strWMPassInPosition;
 
         /// <summary>
         /// Constructor of the class, Initializes all the components in this page
@@ -55,7 +55,7 @@ namespace PostCard2U
 
                 strFilenm = "WM_" + string.Format("{0:ddd, MMM d, yyyy}", DateTime.Today) + "_" + RandomvalueforFilename;
 
-                strWMPassInPostion = ColorStore.strPosition;
+                strWMPassInPosition = ColorStore.strPosition;
 
                 canvas1.Children.Clear();
                 canvas1.Children.Add(image1);
@@ -71,13 +71,13 @@ namespace PostCard2U
         {
             try
             {
-                Stream steamImage = ImageStore.imageStream;
+                Stream streamImage = ImageStore.imageStream;
 
-                if (steamImage != null)
+                if (streamImage != null)
                 {
                     g_bmi = new BitmapImage();
                     g_bmi.CreateOptions = BitmapCreateOptions.None;
-                    g_bmi.SetSource(steamImage);
+                    g_bmi.SetSource(streamImage);
 
                     int width = g_bmi.PixelWidth;
                     int height = g_bmi.PixelHeight;
@@ -148,11 +148,11 @@ namespace PostCard2U
             try
             {
                 Rectangle r = new Rectangle();
-                Image i = new Image();
-                i.Stretch = Stretch.Fill;
-                i.Width = intUserCanvasWidth;
-                i.Height = intUserCanvasHeight;
-                i.Source = g_bmi;
+                Image chosenPhoto = new Image();
+                chosenPhoto.Stretch = Stretch.Fill;
+                chosenPhoto.Width = intUserCanvasWidth;
+                chosenPhoto.Height = intUserCanvasHeight;
+                chosenPhoto.Source = g_bmi;
 
                 canvas1.Width = intUserCanvasWidth;
                 canvas1.Height = intUserCanvasHeight;
@@ -173,138 +173,138 @@ namespace PostCard2U
                 r.Stroke = scb1;
 
                 ImageBrush m_imageBrush = new ImageBrush();
-                m_imageBrush.ImageSource = i.Source;
+                m_imageBrush.ImageSource = chosenPhoto.Source;
 
                 canvas1.Background = m_imageBrush;
 
                 int intMHeight = intUserCanvasHeight / 2;
                 int intMWidth = intUserCanvasWidth / 2;
 
-                TextBlock lblTimeStamp = new TextBlock();
-
-                lblTimeStamp.Text = ColorStore.m_EnterMsg;
-                lblTimeStamp.FontSize = intFontsize;
-                lblTimeStamp.FontFamily = new FontFamily("Arial");
-                lblTimeStamp.TextWrapping = System.Windows.TextWrapping.Wrap;
-                lblTimeStamp.Foreground = new SolidColorBrush(ColorStore.m_Color);
-
                 TextBlock lblMsg = new TextBlock();
-                lblMsg.Text = String.Format("{0:ddd, MMM d, yyyy}", DateTime.Today);
-                lblMsg.FontSize = 21;
+
+                lblMsg.Text = ColorStore.m_EnterMsg;
+                lblMsg.FontSize = intFontsize;
                 lblMsg.FontFamily = new FontFamily("Arial");
                 lblMsg.TextWrapping = System.Windows.TextWrapping.Wrap;
                 lblMsg.Foreground = new SolidColorBrush(ColorStore.m_Color);
 
-                lblMsg.Width = 200;
-                lblMsg.Height = 40;
+                TextBlock lblTimeStamp = new TextBlock();
+                lblTimeStamp.Text = String.Format("{0:ddd, MMM d, yyyy}", DateTime.Today);
+                lblTimeStamp.FontSize = 21;
+                lblTimeStamp.FontFamily = new FontFamily("Arial");
+                lblTimeStamp.TextWrapping = System.Windows.TextWrapping.Wrap;
+                lblTimeStamp.Foreground = new SolidColorBrush(ColorStore.m_Color);
 
-                Canvas.SetLeft(lblMsg, 40);
-                Canvas.SetTop(lblMsg, intUserCanvasHeight - 40);
+                lblTimeStamp.Width = 200;
+                lblTimeStamp.Height = 40;
+
+                Canvas.SetLeft(lblTimeStamp, 40);
+                Canvas.SetTop(lblTimeStamp, intUserCanvasHeight - 40);
 
                 if (intUserCanvasWidth < 900)
                 {
-                    lblTimeStamp.Width = 360;
-                    lblTimeStamp.Height = 120;
+                    lblMsg.Width = 360;
+                    lblMsg.Height = 120;
 
-                    if (strWMPassInPostion == "Top Left")
+                    if (strWMPassInPosition == "Top Left")
                     {
-                        Canvas.SetLeft(lblTimeStamp, 40);
-                        Canvas.SetTop(lblTimeStamp, 40);
+                        Canvas.SetLeft(lblMsg, 40);
+                        Canvas.SetTop(lblMsg, 40);
                     }
-                    else if (strWMPassInPostion == "Top Center")
+                    else if (strWMPassInPosition == "Top Center")
                     {
-                        Canvas.SetLeft(lblTimeStamp, intMWidth - 80);
-                        Canvas.SetTop(lblTimeStamp, 40);
+                        Canvas.SetLeft(lblMsg, intMWidth - 80);
+                        Canvas.SetTop(lblMsg, 40);
                     }
-                    else if (strWMPassInPostion == "Top Right")
+                    else if (strWMPassInPosition == "Top Right")
                     {
-                        lblTimeStamp.TextAlignment = TextAlignment.Right;
-                        Canvas.SetLeft(lblTimeStamp, intMWidth);
-                        Canvas.SetTop(lblTimeStamp, 40);
+                        lblMsg.TextAlignment = TextAlignment.Right;
+                        Canvas.SetLeft(lblMsg, intMWidth);
+                        Canvas.SetTop(lblMsg, 40);
                     }
-                    else if (strWMPassInPostion == "Center")
+                    else if (strWMPassInPosition == "Center")
                     {
-                        Canvas.SetLeft(lblTimeStamp, intMWidth - 80);
-                        Canvas.SetTop(lblTimeStamp, intMHeight);
+                        Canvas.SetLeft(lblMsg, intMWidth - 80);
+                        Canvas.SetTop(lblMsg, intMHeight);
                     }
-                    else if (strWMPassInPostion == "Bottom Left")
+                    else if (strWMPassInPosition == "Bottom Left")
                     {
-                        Canvas.SetLeft(lblTimeStamp, 40);
-                        Canvas.SetTop(lblTimeStamp, intMHeight + 100);
+                        Canvas.SetLeft(lblMsg, 40);
+                        Canvas.SetTop(lblMsg, intMHeight + 100);
                     }
-                    else if (strWMPassInPostion == "Bottom Center")
+                    else if (strWMPassInPosition == "Bottom Center")
                     {
-                        Canvas.SetLeft(lblTimeStamp, intMWidth - 80);
-                        Canvas.SetTop(lblTimeStamp, intMHeight + 100);
+                        Canvas.SetLeft(lblMsg, intMWidth - 80);
+                        Canvas.SetTop(lblMsg, intMHeight + 100);
                     }
-                    else if (strWMPassInPostion == "Bottom Right")
+                    else if (strWMPassInPosition == "Bottom Right")
                     {
-                        lblTimeStamp.TextAlignment = TextAlignment.Right;
-                        Canvas.SetLeft(lblTimeStamp, intMWidth);
-                        Canvas.SetTop(lblTimeStamp, intMHeight + 100);
+                        lblMsg.TextAlignment = TextAlignment.Right;
+                        Canvas.SetLeft(lblMsg, intMWidth);
+                        Canvas.SetTop(lblMsg, intMHeight + 100);
                     }
                     else
                     {
-                        Canvas.SetLeft(lblTimeStamp, intMWidth - 80);
-                        Canvas.SetTop(lblTimeStamp, intMHeight);
+                        Canvas.SetLeft(lblMsg, intMWidth - 80);
+                        Canvas.SetTop(lblMsg, intMHeight);
                     }
                 }
 
                 else
                 {
-                    lblTimeStamp.Width = 450;
-                    lblTimeStamp.Height = 120;
+                    lblMsg.Width = 450;
+                    lblMsg.Height = 120;
 
-                    if (strWMPassInPostion == "Top Left")
+                    if (strWMPassInPosition == "Top Left")
                     {
-                        Canvas.SetLeft(lblTimeStamp, 40);
-                        Canvas.SetTop(lblTimeStamp, 40);
+                        Canvas.SetLeft(lblMsg, 40);
+                        Canvas.SetTop(lblMsg, 40);
                     }
-                    else if (strWMPassInPostion == "Top Center")
+                    else if (strWMPassInPosition == "Top Center")
                     {
-                        Canvas.SetLeft(lblTimeStamp, intMWidth - 100);
-                        Canvas.SetTop(lblTimeStamp, 40);
+                        Canvas.SetLeft(lblMsg, intMWidth - 100);
+                        Canvas.SetTop(lblMsg, 40);
                     }
-                    else if (strWMPassInPostion == "Top Right")
+                    else if (strWMPassInPosition == "Top Right")
                     {
-                        lblTimeStamp.TextAlignment = TextAlignment.Right;
-                        Canvas.SetLeft(lblTimeStamp, intMWidth);
-                        Canvas.SetTop(lblTimeStamp, 40);
+                        lblMsg.TextAlignment = TextAlignment.Right;
+                        Canvas.SetLeft(lblMsg, intMWidth);
+                        Canvas.SetTop(lblMsg, 40);
                     }
-                    else if (strWMPassInPostion == "Center")
+                    else if (strWMPassInPosition == "Center")
                     {
-                        Canvas.SetLeft(lblTimeStamp, intMWidth - 100);
-                        Canvas.SetTop(lblTimeStamp, intMHeight);
+                        Canvas.SetLeft(lblMsg, intMWidth - 100);
+                        Canvas.SetTop(lblMsg, intMHeight);
                     }
-                    else if (strWMPassInPostion == "Bottom Left")
+                    else if (strWMPassInPosition == "Bottom Left")
                     {
-                        Canvas.SetLeft(lblTimeStamp, 40);
-                        Canvas.SetTop(lblTimeStamp, intMHeight + 180);
+                        Canvas.SetLeft(lblMsg, 40);
+                        Canvas.SetTop(lblMsg, intMHeight + 180);
                     }
-                    else if (strWMPassInPostion == "Bottom Center")
+                    else if (strWMPassInPosition == "Bottom Center")
                     {
-                        Canvas.SetLeft(lblTimeStamp, intMWidth - 100);
-                        Canvas.SetTop(lblTimeStamp, intMHeight + 180);
+                        Canvas.SetLeft(lblMsg, intMWidth - 100);
+                        Canvas.SetTop(lblMsg, intMHeight + 180);
                     }
-                    else if (strWMPassInPostion == "Bottom Right")
+                    else if (strWMPassInPosition == "Bottom Right")
                     {
-                        lblTimeStamp.TextAlignment = TextAlignment.Right;
-                        Canvas.SetLeft(lblTimeStamp, intMWidth);
-                        Canvas.SetTop(lblTimeStamp, intMHeight + 180);
+                        lblMsg.TextAlignment = TextAlignment.Right;
+                        Canvas.SetLeft(lblMsg, intMWidth);
+                        Canvas.SetTop(lblMsg, intMHeight + 180);
                     }
                     else
                     {
-                        Canvas.SetLeft(lblTimeStamp, intMWidth - 100);
-                        Canvas.SetTop(lblTimeStamp, intMHeight);
+                        Canvas.SetLeft(lblMsg, intMWidth - 100);
+                        Canvas.SetTop(lblMsg, intMHeight);
                     }
                 }
                 Canvas.SetLeft(r, 0);
                 Canvas.SetTop(r, 0);
 
                 canvas1.Background = new SolidColorBrush(Colors.White);
-                canvas1.Children.Add(i);
-                canvas1.Children.Add(lblTimeStamp);
+                canvas1.Children.Add(chosenPhoto);
                 canvas1.Children.Add(lblMsg);
+                canvas1.Children.Add(lblTimeStamp);
                 canvas1.Children.Add(r);
             }
             catch (Exception)
@@ -318,11 +318,11 @@ namespace PostCard2U
             try
             {
                 Rectangle r = new Rectangle();
-                Image i = new Image();
-                i.Stretch = Stretch.Fill;
-                i.Width = intUserCanvasWidth;
-                i.Height = intUserCanvasHeight;
-                i.Source = g_bmi;
+                Image chosenPhoto = new Image();
+                chosenPhoto.Stretch = Stretch.Fill;
+                chosenPhoto.Width = intUserCanvasWidth;
+                chosenPhoto.Height = intUserCanvasHeight;
+                chosenPhoto.Source = g_bmi;
 
                 canvas1.Width = intUserCanvasWidth;
                 canvas1.Height = intUserCanvasHeight;
@@ -343,137 +343,137 @@ namespace PostCard2U
                 r.Stroke = scb1;
 
                 ImageBrush m_imageBrush = new ImageBrush();
-                m_imageBrush.ImageSource = i.Source;
+                m_imageBrush.ImageSource = chosenPhoto.Source;
 
                 canvas1.Background = m_imageBrush;
 
                 int intMHeight = g_IntHeight / 2;
                 int intMWidth = g_IntWidth / 2;
 
-                TextBlock lblTimeStamp = new TextBlock();
-
-                lblTimeStamp.Text = ColorStore.m_EnterMsg;
-                lblTimeStamp.FontSize = intFontsize;
-                lblTimeStamp.FontFamily = new FontFamily("Arial");
-                lblTimeStamp.TextWrapping = System.Windows.TextWrapping.Wrap;
-                lblTimeStamp.Foreground = new SolidColorBrush(ColorStore.m_Color);
-
                 TextBlock lblMsg = new TextBlock();
-                lblMsg.Text = String.Format("{0:ddd, MMM d, yyyy}", DateTime.Today);
-                lblMsg.FontSize = 22;
+
+                lblMsg.Text = ColorStore.m_EnterMsg;
+                lblMsg.FontSize = intFontsize;
+                lblMsg.FontFamily = new FontFamily("Arial");
                 lblMsg.TextWrapping = System.Windows.TextWrapping.Wrap;
                 lblMsg.Foreground = new SolidColorBrush(ColorStore.m_Color);
 
-                lblMsg.Width = 200;
-                lblMsg.Height = 40;
+                TextBlock lblTimeStamp = new TextBlock();
+                lblTimeStamp.Text = String.Format("{0:ddd, MMM d, yyyy}", DateTime.Today);
+                lblTimeStamp.FontSize = 22;
+                lblTimeStamp.TextWrapping = System.Windows.TextWrapping.Wrap;
+                lblTimeStamp.Foreground = new SolidColorBrush(ColorStore.m_Color);
 
-                Canvas.SetLeft(lblMsg, 40);
-                Canvas.SetTop(lblMsg, intUserCanvasHeight - 50);
+                lblTimeStamp.Width = 200;
+                lblTimeStamp.Height = 40;
+
+                Canvas.SetLeft(lblTimeStamp, 40);
+                Canvas.SetTop(lblTimeStamp, intUserCanvasHeight - 50);
 
                 if (intUserCanvasWidth < 600)
                 {
-                    lblTimeStamp.Width = 220;
-                    lblTimeStamp.Height = 120;
+                    lblMsg.Width = 220;
+                    lblMsg.Height = 120;
 
-                    if (strWMPassInPostion == "Top Left")
+                    if (strWMPassInPosition == "Top Left")
                     {
-                        Canvas.SetLeft(lblTimeStamp, 40);
-                        Canvas.SetTop(lblTimeStamp, 40);
+                        Canvas.SetLeft(lblMsg, 40);
+                        Canvas.SetTop(lblMsg, 40);
                     }
-                    else if (strWMPassInPostion == "Top Center")
+                    else if (strWMPassInPosition == "Top Center")
                     {
-                        Canvas.SetLeft(lblTimeStamp, intMWidth - 100);
-                        Canvas.SetTop(lblTimeStamp, 40);
+                        Canvas.SetLeft(lblMsg, intMWidth - 100);
+                        Canvas.SetTop(lblMsg, 40);
                     }
-                    else if (strWMPassInPostion == "Top Right")
+                    else if (strWMPassInPosition == "Top Right")
                     {
-                        lblTimeStamp.TextAlignment = TextAlignment.Right;
-                        Canvas.SetLeft(lblTimeStamp, intMWidth);
-                        Canvas.SetTop(lblTimeStamp, 40);
+                        lblMsg.TextAlignment = TextAlignment.Right;
+                        Canvas.SetLeft(lblMsg, intMWidth);
+                        Canvas.SetTop(lblMsg, 40);
                     }
-                    else if (strWMPassInPostion == "Center")
+                    else if (strWMPassInPosition == "Center")
                     {
-                        Canvas.SetLeft(lblTimeStamp, intMWidth - 100);
-                        Canvas.SetTop(lblTimeStamp, intMHeight);
+                        Canvas.SetLeft(lblMsg, intMWidth - 100);
+                        Canvas.SetTop(lblMsg, intMHeight);
                     }
-                    else if (strWMPassInPostion == "Bottom Left")
+                    else if (strWMPassInPosition == "Bottom Left")
                     {
-                        Canvas.SetLeft(lblTimeStamp, 40);
-                        Canvas.SetTop(lblTimeStamp, intMHeight + 200);
+                        Canvas.SetLeft(lblMsg, 40);
+                        Canvas.SetTop(lblMsg, intMHeight + 200);
                     }
-                    else if (strWMPassInPostion == "Bottom Center")
+                    else if (strWMPassInPosition == "Bottom Center")
                     {
-                        Canvas.SetLeft(lblTimeStamp, intMWidth - 100);
-                        Canvas.SetTop(lblTimeStamp, intMHeight + 200);
+                        Canvas.SetLeft(lblMsg, intMWidth - 100);
+                        Canvas.SetTop(lblMsg, intMHeight + 200);
                     }
-                    else if (strWMPassInPostion == "Bottom Right")
+                    else if (strWMPassInPosition == "Bottom Right")
                     {
-                        lblTimeStamp.TextAlignment = TextAlignment.Right;
-                        Canvas.SetLeft(lblTimeStamp, intMWidth);
-                        Canvas.SetTop(lblTimeStamp, intMHeight + 200);
+                        lblMsg.TextAlignment = TextAlignment.Right;
+                        Canvas.SetLeft(lblMsg, intMWidth);
+                        Canvas.SetTop(lblMsg, intMHeight + 200);
                     }
                     else
                     {
-                        Canvas.SetLeft(lblTimeStamp, intMWidth - 100);
-                        Canvas.SetTop(lblTimeStamp, intMHeight);
+                        Canvas.SetLeft(lblMsg, intMWidth - 100);
+                        Canvas.SetTop(lblMsg, intMHeight);
                     }
                 }
 
                 else
                 {
-                    lblTimeStamp.Width = 350;
-                    lblTimeStamp.Height = 120;
+                    lblMsg.Width = 350;
+                    lblMsg.Height = 120;
 
-                    if (strWMPassInPostion == "Top Left")
+                    if (strWMPassInPosition == "Top Left")
                     {
-                        Canvas.SetLeft(lblTimeStamp, 40);
-                        Canvas.SetTop(lblTimeStamp, 40);
+                        Canvas.SetLeft(lblMsg, 40);
+                        Canvas.SetTop(lblMsg, 40);
                     }
-                    else if (strWMPassInPostion == "Top Center")
+                    else if (strWMPassInPosition == "Top Center")
                     {
-                        Canvas.SetLeft(lblTimeStamp, intMWidth - 100);
-                        Canvas.SetTop(lblTimeStamp, 40);
+                        Canvas.SetLeft(lblMsg, intMWidth - 100);
+                        Canvas.SetTop(lblMsg, 40);
                     }
-                    else if (strWMPassInPostion == "Top Right")
+                    else if (strWMPassInPosition == "Top Right")
                     {
-                        lblTimeStamp.TextAlignment = TextAlignment.Right;
-                        Canvas.SetLeft(lblTimeStamp, intMWidth);
-                        Canvas.SetTop(lblTimeStamp, 40);
+                        lblMsg.TextAlignment = TextAlignment.Right;
+                        Canvas.SetLeft(lblMsg, intMWidth);
+                        Canvas.SetTop(lblMsg, 40);
                     }
-                    else if (strWMPassInPostion == "Center")
+                    else if (strWMPassInPosition == "Center")
                     {
-                        Canvas.SetLeft(lblTimeStamp, intMWidth - 100);
-                        Canvas.SetTop(lblTimeStamp, intMHeight);
+                        Canvas.SetLeft(lblMsg, intMWidth - 100);
+                        Canvas.SetTop(lblMsg, intMHeight);
                     }
-                    else if (strWMPassInPostion == "Bottom Left")
+                    else if (strWMPassInPosition == "Bottom Left")
                     {
-                        Canvas.SetLeft(lblTimeStamp, 40);
-                        Canvas.SetTop(lblTimeStamp, intMHeight + 250);
+                        Canvas.SetLeft(lblMsg, 40);
+                        Canvas.SetTop(lblMsg, intMHeight + 250);
                     }
-                    else if (strWMPassInPostion == "Bottom Center")
+                    else if (strWMPassInPosition == "Bottom Center")
                     {
-                        Canvas.SetLeft(lblTimeStamp, intMWidth - 100);
-                        Canvas.SetTop(lblTimeStamp, intMHeight + 250);
+                        Canvas.SetLeft(lblMsg, intMWidth - 100);
+                        Canvas.SetTop(lblMsg, intMHeight + 250);
                     }
-                    else if (strWMPassInPostion == "Bottom Right")
+                    else if (strWMPassInPosition == "Bottom Right")
                     {
-                        lblTimeStamp.TextAlignment = TextAlignment.Right;
-                        Canvas.SetLeft(lblTimeStamp, intMWidth);
-                        Canvas.SetTop(lblTimeStamp, intMHeight + 250);
+                        lblMsg.TextAlignment = TextAlignment.Right;
+                        Canvas.SetLeft(lblMsg, intMWidth);
+                        Canvas.SetTop(lblMsg, intMHeight + 250);
                     }
                     else
                     {
-                        Canvas.SetLeft(lblTimeStamp, intMWidth - 100);
-                        Canvas.SetTop(lblTimeStamp, intMHeight);
+                        Canvas.SetLeft(lblMsg, intMWidth - 100);
+                        Canvas.SetTop(lblMsg, intMHeight);
                     }
                 }
                 Canvas.SetLeft(r, 0);
                 Canvas.SetTop(r, 0);
 
                 canvas1.Background = new SolidColorBrush(Colors.White);
-                canvas1.Children.Add(i);
-                canvas1.Children.Add(lblTimeStamp);
+                canvas1.Children.Add(chosenPhoto);
                 canvas1.Children.Add(lblMsg);
+                canvas1.Children.Add(lblTimeStamp);
                 canvas1.Children.Add(r);
             }
             catch (Exception)

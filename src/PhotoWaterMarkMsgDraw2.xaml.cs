@@ -23,7 +23,7 @@ namespace PostCard2U
         BitmapImage g_bmi;
         String strFontSize = "";
         Int32 intFontsize = 0;
-        String strWMPassInPostion;
+        String strWMPassInPosition;
         public PhotoWaterMarkMsgDraw2()
         {
             InitializeComponent();
@@ -53,7 +53,7 @@ namespace PostCard2U
                 intFontsize = Int32.Parse(strFontSize);
 
                 strFilenm = "WM_" + string.Format("{0:ddd, MMM d, yyyy}", DateTime.Today) + "_" + iRndNum;
-                strWMPassInPostion = ColorStore.strPosition;
+                strWMPassInPosition = ColorStore.strPosition;
 
                 canvas1.Children.Clear();
                 CheckImageSize();
@@ -79,12 +79,12 @@ namespace PostCard2U
 
                     g_bmi.SetSource(streamImage);
 
-                    Int32 iChangeWidth;
-                    Int32 iChangeHeight;
-                    iChangeWidth = g_bmi.PixelWidth;
-                    iChangeHeight = g_bmi.PixelHeight;
+                    Int32 width;
+                    Int32 height;
+                    width = g_bmi.PixelWidth;
+                    height = g_bmi.PixelHeight;
 
-                    if (iChangeWidth > iChangeHeight)
+                    if (width > height)
                     {
                         String strSize = "";
                         strSize = ColorStore.strCanvasSize;
@@ -101,7 +101,7 @@ namespace PostCard2U
                         }
                         DrawPhotoNow();
                     }
-                    else if (iChangeWidth < iChangeHeight)
+                    else if (width < height)
                     {
                         String strSize = "";
                         strSize = ColorStore.strCanvasSize;
@@ -170,11 +170,11 @@ namespace PostCard2U
 
                 canvas1.Background = br;
 
-                Int32 intHeigh;
-                Int32 intntWidth;
+                Int32 intMHeight;
+                Int32 intMWidth;
 
-                intHeigh = intUserCanvasHeight / 2;
-                intntWidth = intUserCanvasWidth / 2;
+                intMHeight = intUserCanvasHeight / 2;
+                intMWidth = intUserCanvasWidth / 2;
 
                 TextBlock newTextMsg = new TextBlock();
                 newTextMsg.Text = ColorStore.m_EnterMsg;
@@ -199,47 +199,47 @@ namespace PostCard2U
                     newTextMsg.Width = 360;
                     newTextMsg.Height = 120;
 
-                    if (strWMPassInPostion == "Top Left")
+                    if (strWMPassInPosition == "Top Left")
                     {
                         Canvas.SetLeft(newTextMsg, (Double)40);
                         Canvas.SetTop(newTextMsg, (Double)40);
                     }
-                    else if (strWMPassInPostion == "Top Center")
+                    else if (strWMPassInPosition == "Top Center")
                     {
-                        Canvas.SetLeft(newTextMsg, (Double)(intntWidth - 80));
+                        Canvas.SetLeft(newTextMsg, (Double)(intMWidth - 80));
                         Canvas.SetTop(newTextMsg, (Double)40);
                     }
-                    else if (strWMPassInPostion == "Top Right")
+                    else if (strWMPassInPosition == "Top Right")
                     {
                         newTextMsg.TextAlignment = System.Windows.TextAlignment.Right;
-                        Canvas.SetLeft(newTextMsg, (Double)(intntWidth));
+                        Canvas.SetLeft(newTextMsg, (Double)(intMWidth));
                         Canvas.SetTop(newTextMsg, (Double)40);
                     }
-                    else if (strWMPassInPostion == "Center")
+                    else if (strWMPassInPosition == "Center")
                     {
-                        Canvas.SetLeft(newTextMsg, (Double)(intntWidth - 80));
-                        Canvas.SetTop(newTextMsg, (Double)(intHeigh));
+                        Canvas.SetLeft(newTextMsg, (Double)(intMWidth - 80));
+                        Canvas.SetTop(newTextMsg, (Double)(intMHeight));
                     }
-                    else if (strWMPassInPostion == "Bottom Left")
+                    else if (strWMPassInPosition == "Bottom Left")
                     {
                         Canvas.SetLeft(newTextMsg, (Double)40);
-                        Canvas.SetTop(newTextMsg, intHeigh + 100);
+                        Canvas.SetTop(newTextMsg, intMHeight + 100);
                     }
-                    else if (strWMPassInPostion == "Bottom Center")
+                    else if (strWMPassInPosition == "Bottom Center")
                     {
-                        Canvas.SetLeft(newTextMsg, (Double)(intntWidth - 80));
-                        Canvas.SetTop(newTextMsg, intHeigh + 100);
+                        Canvas.SetLeft(newTextMsg, (Double)(intMWidth - 80));
+                        Canvas.SetTop(newTextMsg, intMHeight + 100);
                     }
-                    else if (strWMPassInPostion == "Bottom Right")
+                    else if (strWMPassInPosition == "Bottom Right")
                     {
                         newTextMsg.TextAlignment = System.Windows.TextAlignment.Right;
-                        Canvas.SetLeft(newTextMsg, (Double)(intntWidth));
-                        Canvas.SetTop(newTextMsg, intHeigh + 100);
+                        Canvas.SetLeft(newTextMsg, (Double)(intMWidth));
+                        Canvas.SetTop(newTextMsg, intMHeight + 100);
                     }
                     else
                     {
-                        Canvas.SetLeft(newTextMsg, (Double)(intntWidth - 80));
-                        Canvas.SetTop(newTextMsg, (Double)(intHeigh));
+                        Canvas.SetLeft(newTextMsg, (Double)(intMWidth - 80));
+                        Canvas.SetTop(newTextMsg, (Double)(intMHeight));
                     }
                 }
                 else
@@ -247,47 +247,47 @@ namespace PostCard2U
                     newTextMsg.Width = 450;
                     newTextMsg.Height = 120;
 
-                    if (strWMPassInPostion == "Top Left")
+                    if (strWMPassInPosition == "Top Left")
                     {
                         Canvas.SetLeft(newTextMsg, (Double)40);
                         Canvas.SetTop(newTextMsg, (Double)40);
                     }
-                    else if (strWMPassInPostion == "Top Center")
+                    else if (strWMPassInPosition == "Top Center")
                     {
-                        Canvas.SetLeft(newTextMsg, (Double)(intntWidth - 100));
+                        Canvas.SetLeft(newTextMsg, (Double)(intMWidth - 100));
                         Canvas.SetTop(newTextMsg, (Double)40);
                     }
-                    else if (strWMPassInPostion == "Top Right")
+                    else if (strWMPassInPosition == "Top Right")
                     {
                         newTextMsg.TextAlignment = System.Windows.TextAlignment.Right;
-                        Canvas.SetLeft(newTextMsg, (Double)(intntWidth));
+                        Canvas.SetLeft(newTextMsg, (Double)(intMWidth));
                         Canvas.SetTop(newTextMsg, (Double)40);
                     }
-                    else if (strWMPassInPostion == "Center")
+                    else if (strWMPassInPosition == "Center")
                     {
-                        Canvas.SetLeft(newTextMsg, (Double)(intntWidth - 100));
-                        Canvas.SetTop(newTextMsg, (Double)(intHeigh));
+                        Canvas.SetLeft(newTextMsg, (Double)(intMWidth - 100));
+                        Canvas.SetTop(newTextMsg, (Double)(intMHeight));
                     }
-                    else if (strWMPassInPostion == "Bottom Left")
+                    else if (strWMPassInPosition == "Bottom Left")
                     {
                         Canvas.SetLeft(newTextMsg, (Double)40);
-                        Canvas.SetTop(newTextMsg, (Double)(intHeigh + 180));
+                        Canvas.SetTop(newTextMsg, (Double)(intMHeight + 180));
                     }
-                    else if (strWMPassInPostion == "Bottom Center")
+                    else if (strWMPassInPosition == "Bottom Center")
                     {
-                        Canvas.SetLeft(newTextMsg, (Double)(intntWidth - 100));
-                        Canvas.SetTop(newTextMsg, (Double)(intHeigh + 180));
+                        Canvas.SetLeft(newTextMsg, (Double)(intMWidth - 100));
+                        Canvas.SetTop(newTextMsg, (Double)(intMHeight + 180));
                     }
-                    else if (strWMPassInPostion == "Bottom Right")
+                    else if (strWMPassInPosition == "Bottom Right")
                     {
                         newTextMsg.TextAlignment = System.Windows.TextAlignment.Right;
-                        Canvas.SetLeft(newTextMsg, (Double)(intntWidth));
-                        Canvas.SetTop(newTextMsg, (Double)(intHeigh + 180));
+                        Canvas.SetLeft(newTextMsg, (Double)(intMWidth));
+                        Canvas.SetTop(newTextMsg, (Double)(intMHeight + 180));
                     }
                     else
                     {
-                        Canvas.SetLeft(newTextMsg, (Double)(intntWidth - 100));
-                        Canvas.SetTop(newTextMsg, (Double)(intHeigh));
+                        Canvas.SetLeft(newTextMsg, (Double)(intMWidth - 100));
+                        Canvas.SetTop(newTextMsg, (Double)(intMHeight));
                     }
 
                 }
@@ -342,11 +342,11 @@ namespace PostCard2U
 
                 canvas1.Background = br;
 
-                int intHeigh;
-                int intntWidth;
+                int intMHeight;
+                int intMWidth;
 
-                intHeigh = g_IntHeight / 2;
-                intntWidth = g_IntWidth / 2;
+                intMHeight = g_IntHeight / 2;
+                intMWidth = g_IntWidth / 2;
 
                 TextBlock newTextMsg = new TextBlock();
                 newTextMsg.Text = ColorStore.m_EnterMsg;
@@ -371,47 +371,47 @@ namespace PostCard2U
                     newTextMsg.Height = 120;
 
 
-                    if (strWMPassInPostion == "Top Left")
+                    if (strWMPassInPosition == "Top Left")
                     {
                         Canvas.SetLeft(newTextMsg, (Double)40);
                         Canvas.SetTop(newTextMsg, (Double)40);
                     }
-                    else if (strWMPassInPostion == "Top Center")
+                    else if (strWMPassInPosition == "Top Center")
                     {
-                        Canvas.SetLeft(newTextMsg, (Double)(intntWidth - 100));
+                        Canvas.SetLeft(newTextMsg, (Double)(intMWidth - 100));
                         Canvas.SetTop(newTextMsg, (Double)40);
                     }
-                    else if (strWMPassInPostion == "Top Right")
+                    else if (strWMPassInPosition == "Top Right")
                     {
                         newTextMsg.TextAlignment = System.Windows.TextAlignment.Right;
-                        Canvas.SetLeft(newTextMsg, (Double)(intntWidth));
+                        Canvas.SetLeft(newTextMsg, (Double)(intMWidth));
                         Canvas.SetTop(newTextMsg, (Double)40);
                     }
-                    else if (strWMPassInPostion == "Center")
+                    else if (strWMPassInPosition == "Center")
                     {
-                        Canvas.SetLeft(newTextMsg, (Double)(intntWidth - 100));
-                        Canvas.SetTop(newTextMsg, (Double)(intHeigh));
+                        Canvas.SetLeft(newTextMsg, (Double)(intMWidth - 100));
+                        Canvas.SetTop(newTextMsg, (Double)(intMHeight));
                     }
-                    else if (strWMPassInPostion == "Bottom Left")
+                    else if (strWMPassInPosition == "Bottom Left")
                     {
                         Canvas.SetLeft(newTextMsg, (Double)40);
-                        Canvas.SetTop(newTextMsg, (Double)(intHeigh + 200));
+                        Canvas.SetTop(newTextMsg, (Double)(intMHeight + 200));
                     }
-                    else if (strWMPassInPostion == "Bottom Center")
+                    else if (strWMPassInPosition == "Bottom Center")
                     {
-                        Canvas.SetLeft(newTextMsg, (Double)(intntWidth - 100));
-                        Canvas.SetTop(newTextMsg, (Double)(intHeigh + 200));
+                        Canvas.SetLeft(newTextMsg, (Double)(intMWidth - 100));
+                        Canvas.SetTop(newTextMsg, (Double)(intMHeight + 200));
                     }
-                    else if (strWMPassInPostion == "Bottom Right")
+                    else if (strWMPassInPosition == "Bottom Right")
                     {
                         newTextMsg.TextAlignment = System.Windows.TextAlignment.Right;
-                        Canvas.SetLeft(newTextMsg, (Double)(intntWidth));
-                        Canvas.SetTop(newTextMsg, (Double)(intHeigh + 200));
+                        Canvas.SetLeft(newTextMsg, (Double)(intMWidth));
+                        Canvas.SetTop(newTextMsg, (Double)(intMHeight + 200));
                     }
                     else
                     {
-                        Canvas.SetLeft(newTextMsg, (Double)(intntWidth - 100));
-                        Canvas.SetTop(newTextMsg, (Double)(intHeigh));
+                        Canvas.SetLeft(newTextMsg, (Double)(intMWidth - 100));
+                        Canvas.SetTop(newTextMsg, (Double)(intMHeight));
                     }
                 }
                 else
@@ -419,47 +419,47 @@ namespace PostCard2U
                     newTextMsg.Width = 350;
                     newTextMsg.Height = 120;
 
-                    if (strWMPassInPostion == "Top Left")
+                    if (strWMPassInPosition == "Top Left")
                     {
                         Canvas.SetLeft(newTextMsg, (Double)40);
                         Canvas.SetTop(newTextMsg, (Double)40);
                     }
-                    else if (strWMPassInPostion == "Top Center")
+                    else if (strWMPassInPosition == "Top Center")
                     {
-                        Canvas.SetLeft(newTextMsg, (Double)(intntWidth - 100));
+                        Canvas.SetLeft(newTextMsg, (Double)(intMWidth - 100));
                         Canvas.SetTop(newTextMsg, (Double)40);
                     }
-                    else if (strWMPassInPostion == "Top Right")
+                    else if (strWMPassInPosition == "Top Right")
                     {
                         newTextMsg.TextAlignment = System.Windows.TextAlignment.Right;
-                        Canvas.SetLeft(newTextMsg, (Double)(intntWidth));
+                        Canvas.SetLeft(newTextMsg, (Double)(intMWidth));
                         Canvas.SetTop(newTextMsg, (Double)40);
                     }
-                    else if (strWMPassInPostion == "Center")
+                    else if (strWMPassInPosition == "Center")
                     {
-                        Canvas.SetLeft(newTextMsg, (Double)(intntWidth - 100));
-                        Canvas.SetTop(newTextMsg, (Double)(intHeigh));
+                        Canvas.SetLeft(newTextMsg, (Double)(intMWidth - 100));
+                        Canvas.SetTop(newTextMsg, (Double)(intMHeight));
                     }
-                    else if (strWMPassInPostion == "Bottom Left")
+                    else if (strWMPassInPosition == "Bottom Left")
                     {
                         Canvas.SetLeft(newTextMsg, (Double)40);
-                        Canvas.SetTop(newTextMsg, (Double)(intHeigh + 250));
+                        Canvas.SetTop(newTextMsg, (Double)(intMHeight + 250));
                     }
-                    else if (strWMPassInPostion == "Bottom Center")
+                    else if (strWMPassInPosition == "Bottom Center")
                     {
-                        Canvas.SetLeft(newTextMsg, (Double)(intntWidth - 100));
-                        Canvas.SetTop(newTextMsg, (Double)(intHeigh + 250));
+                        Canvas.SetLeft(newTextMsg, (Double)(intMWidth - 100));
+                        Canvas.SetTop(newTextMsg, (Double)(intMHeight + 250));
                     }
-                    else if (strWMPassInPostion == "Bottom Right")
+                    else if (strWMPassInPosition == "Bottom Right")
                     {
                         newTextMsg.TextAlignment = System.Windows.TextAlignment.Right;
-                        Canvas.SetLeft(newTextMsg, (Double)(intntWidth));
-                        Canvas.SetTop(newTextMsg, (Double)(intHeigh + 250));
+                        Canvas.SetLeft(newTextMsg, (Double)(intMWidth));
+                        Canvas.SetTop(newTextMsg, (Double)(intMHeight + 250));
                     }
                     else
                     {
-                        Canvas.SetLeft(newTextMsg, (Double)(intntWidth - 100));
-                        Canvas.SetTop(newTextMsg, (Double)(intHeigh));
+                        Canvas.SetLeft(newTextMsg, (Double)(intMWidth - 100));
+                        Canvas.SetTop(newTextMsg, (Double)(intMHeight));
                     }
 
                 }

@@ -174,7 +174,7 @@ namespace PostCard2U
 
         private void DrawSmallerPhotoNow()
         {
-            string strFum = "Verdana";
+            string strFontFamily = "Verdana";
             Rectangle frame = new Rectangle();
             Image img = new Image();
 
@@ -210,7 +210,7 @@ namespace PostCard2U
                 TextBlock tb = new TextBlock();
                 tb.Text = ImgMsgStore.m_EnterMsg;
                 tb.FontSize = Convert.ToInt32(ImgMsgStore.m_WordFontSize);    
-                tb.FontFamily = new FontFamily(strFum);
+                tb.FontFamily = new FontFamily(strFontFamily);
                 tb.TextWrapping = TextWrapping.Wrap;
                 tb.Foreground = new SolidColorBrush(Colors.Gray); 
                 tb.Width = 944;  
@@ -252,7 +252,7 @@ namespace PostCard2U
 
         private void DrawPhotoNow()
         {
-            string strFum = "Verdana";
+            string strFontFamily = "Verdana";
             Rectangle frame = new Rectangle();
             Image img = new Image();
 
@@ -288,7 +288,7 @@ namespace PostCard2U
                 TextBlock tb = new TextBlock();
                 tb.Text = ImgMsgStore.m_EnterMsg;
                 tb.FontSize = Convert.ToInt32(ImgMsgStore.m_WordFontSize);
-                tb.FontFamily = new FontFamily(strFum);
+                tb.FontFamily = new FontFamily(strFontFamily);
                 tb.TextWrapping = TextWrapping.Wrap;
                 tb.Foreground = new SolidColorBrush(Colors.Gray);            
                 tb.Width = 1142;
@@ -330,7 +330,7 @@ namespace PostCard2U
 
         private void DrawSmallerPortraitPhotoNow()
         {
-            string strFum = "Verdana";
+            string strFontFamily = "Verdana";
             Rectangle frame = new Rectangle();
             Image img = new Image();
 
@@ -348,7 +348,7 @@ namespace PostCard2U
                 TextBlock tb = new TextBlock();
                 tb.Text = ImgMsgStore.m_EnterMsg;
                 tb.FontSize = Convert.ToInt32(ImgMsgStore.m_WordFontSize);
-                tb.FontFamily = new FontFamily(strFum);
+                tb.FontFamily = new FontFamily(strFontFamily);
                 tb.TextWrapping = TextWrapping.Wrap;
                 tb.Foreground = new SolidColorBrush(Colors.Gray);
                 tb.Width = 640;
@@ -534,14 +534,14 @@ namespace PostCard2U
         {
             try
             {
-                System.DateTime oldTime = System.DateTime.Now;
+                System.DateTime now = System.DateTime.Now;
 
-                string strToday = String.Format("{0:ddd, MMM d, yyyy}", oldTime);
-                string hr = String.Format("{0:00}", oldTime.Hour);
-                string mn = String.Format("{0:00}", oldTime.Minute);
-                string se = String.Format("{0:00}", oldTime.Second);
+                string strToday = String.Format("{0:ddd, MMM d, yyyy}", now);
+                string hr = String.Format("{0:00}", now.Hour);
+                string mn = String.Format("{0:00}", now.Minute);
+                string se = String.Format("{0:00}", now.Second);
 
-                string p = "Draw_" + strToday + "_" + hr + "_" + mn + "_" + se;
+                string strFilenm = "Draw_" + strToday + "_" + hr + "_" + mn + "_" + se;
                 
                 WriteableBitmap bitmap = new WriteableBitmap(g_IntWidth, g_IntHeight);
                 bitmap.Render(cn, new TranslateTransform());
@@ -552,11 +552,11 @@ namespace PostCard2U
                 ms.Seek(0, System.IO.SeekOrigin.Begin);
 
                 MediaLibrary ml = new MediaLibrary();
-                ml.SavePicture(p + ".jpg", ms);
+                ml.SavePicture(strFilenm + ".jpg", ms);
 
                 MessageBox.Show(PostCard2U.Resources.AppResources.MsgSavePhotoOK, "", MessageBoxButton.OK);
 
-                this.NavigationService.Navigate(new Uri("/PhotoNotificationMsgDraw.xaml?fn=" + p, UriKind.Relative));
+                this.NavigationService.Navigate(new Uri("/PhotoNotificationMsgDraw.xaml?fn=" + strFilenm, UriKind.Relative));
             }
             catch (Exception ex)
             {

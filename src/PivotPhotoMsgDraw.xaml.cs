@@ -97,7 +97,7 @@ namespace PostCard2U
             try
             {
                 string strFontFamily = ColorStore.m_SelectFontFamily;
-                double strRotated = Double.Parse(ColorStore.m_Angle);
+                double dbAngle = Double.Parse(ColorStore.m_Angle);
 
                 Rectangle myRectangle = new Rectangle();
                 img = new Image();
@@ -132,12 +132,12 @@ namespace PostCard2U
                 txtBlkDatetime.Height = 30;
 
                 RotateTransform rotate = new RotateTransform();
-                rotate.Angle = strRotated;
+                rotate.Angle = dbAngle;
                 txtBlkMessage.RenderTransform = rotate;
                 Canvas.SetLeft(img, 40);
                 Canvas.SetTop(img, 20);
 
-                if (strRotated == 0)
+                if (dbAngle == 0)
                 {
                     img.Width = 920;
                     img.Height = 691;
@@ -149,7 +149,7 @@ namespace PostCard2U
                     Canvas.SetLeft(txtBlkDatetime, 40);
                     Canvas.SetTop(txtBlkDatetime, img.Height + 50);
                 }
-                else if (strRotated > 300)
+                else if (dbAngle > 300)
                 {
                     img.Width = 920;
                     img.Height = 550;
@@ -194,7 +194,7 @@ namespace PostCard2U
             try
             {
                 string strFontFamily = ColorStore.m_SelectFontFamily;
-                double strRotated = Double.Parse(ColorStore.m_Angle);
+                double dbAngle = Double.Parse(ColorStore.m_Angle);
 
                 Rectangle myRectangle = new Rectangle();
                 img = new Image();
@@ -235,12 +235,12 @@ namespace PostCard2U
                 txtBlkDatetime.Height = 30;
 
                 RotateTransform rotate = new RotateTransform();
-                rotate.Angle = strRotated;
+                rotate.Angle = dbAngle;
                 txtBlkMessage.RenderTransform = rotate;
                 Canvas.SetLeft(img, 40);
                 Canvas.SetTop(img, 20);
 
-                if (strRotated == 0)
+                if (dbAngle == 0)
                 {
                     img.Width = 640;
                     img.Height = 1067;
@@ -250,7 +250,7 @@ namespace PostCard2U
                     Canvas.SetLeft(txtBlkMessage, 40);
                     Canvas.SetTop(txtBlkMessage, img.Height + 80);
                 }
-                else if (strRotated > 300)
+                else if (dbAngle > 300)
                 {
                     Canvas.SetLeft(txtBlkMessage, 40);
                     Canvas.SetTop(txtBlkMessage, img.Height + 140);

@@ -55,11 +55,11 @@ namespace PostCard2U
                     strFontSize = NavigationContext.QueryString["fz"];
                 }
 
-                Random ccc = new Random();
-                int intccc = ccc.Next(1, 100);
+                Random random = new Random();
+                int rndNr = random.Next(1, 100);
 
                 intFontsize = int.Parse(strFontSize);
-                strFilenm = "Pcard_" + String.Format("{0:ddd, MMM d, yyyy}", DateTime.Today) + "_" + intccc;
+                strFilenm = "Pcard_" + String.Format("{0:ddd, MMM d, yyyy}", DateTime.Today) + "_" + rndNr;
              
                 if (ImageStore.imageStream != null)
                 {

@@ -36,8 +36,8 @@ namespace PostCard2U
             try
             {
                 //get the language code from previous page
-                App AppStore = Application.Current as App;
-                g_strLanCode = AppStore.LanCode;
+                App app = Application.Current as App;
+                g_strLanCode = app.LanCode;
                 //initialize draw mode
                 b_DrawMode = false;
                 btnModeToggle.Content = "Pan Mode";

@@ -85,22 +85,22 @@ namespace PostCard2U
         //Create rectangle
         Rectangle r = new Rectangle();
         //Assign a picture for PostCard2U person signature
-        BitmapImage CP = new BitmapImage();
-        CP.SetSource(ImageStore.image2Stream);
-        Image autographID = new Image();
-        Image CPautographID = new Image();
+        BitmapImage bmiAutograph = new BitmapImage();
+        bmiAutograph.SetSource(ImageStore.image2Stream);
+        Image imgPhoto = new Image();
+        Image imgAutograph = new Image();
 
-        //Resize and customize autographID
-        autographID.Stretch = Stretch.Fill;
-        autographID.Width = 944;
-        autographID.Height = 565;
-        autographID.Source = g_bmi;
+        //Resize and customize imgPhoto
+        imgPhoto.Stretch = Stretch.Fill;
+        imgPhoto.Width = 944;
+        imgPhoto.Height = 565;
+        imgPhoto.Source = g_bmi;
 
-        //Resize and customize personID
-        CPautographID.Stretch = Stretch.Fill;
-        CPautographID.Width = 240;
-        CPautographID.Height = 80;
-        CPautographID.Source = CP;
+        //Resize and customize imgAutograph
+        imgAutograph.Stretch = Stretch.Fill;
+        imgAutograph.Width = 240;
+        imgAutograph.Height = 80;
+        imgAutograph.Source = bmiAutograph;
 
         canvas1.Width = 1024;
         canvas1.Height = 770;
@@ -136,21 +136,21 @@ namespace PostCard2U
         writetextblock.Width = 944;
         writetextblock.Height = 45;
 
-        //Arrange positions for autographID
-       Canvas.SetLeft(autographID, 40);
-       Canvas.SetTop(autographID, 15);
+        //Arrange positions for imgPhoto
+       Canvas.SetLeft(imgPhoto, 40);
+       Canvas.SetTop(imgPhoto, 15);
 
        //Arrange positions for writetextblock
        Canvas.SetLeft(writetextblock, 40);
-       Canvas.SetTop(writetextblock, (autographID.Height +40));
+       Canvas.SetTop(writetextblock, (imgPhoto.Height +40));
 
-       //Arrange positions for CPautographID
-       Canvas.SetLeft(CPautographID, setPosition);
-       Canvas.SetTop(CPautographID, (autographID.Height+100));
+       //Arrange positions for imgAutograph
+       Canvas.SetLeft(imgAutograph, setPosition);
+       Canvas.SetTop(imgAutograph, (imgPhoto.Height+100));
 
        //Arrange positions for datetextblock
        Canvas.SetLeft(datetextblock, 40);
-       Canvas.SetTop(datetextblock, (autographID.Height + 20));
+       Canvas.SetTop(datetextblock, (imgPhoto.Height + 20));
 
        //Arrange positions for rectangle
        Canvas.SetLeft(r, 0);
@@ -160,8 +160,8 @@ namespace PostCard2U
        canvas1.Background = new SolidColorBrush(Colors.White);
 
        //Add all contents in to canvas1
-       canvas1.Children.Add(autographID);
-       canvas1.Children.Add(CPautographID);
+       canvas1.Children.Add(imgPhoto);
+       canvas1.Children.Add(imgAutograph);
        canvas1.Children.Add(datetextblock);
        canvas1.Children.Add(writetextblock);
        canvas1.Children.Add(r);
@@ -181,22 +181,22 @@ namespace PostCard2U
       //Create rectangle
        Rectangle r = new Rectangle();
        //Assign a picture for PostCard2U person signature
-       BitmapImage CP = new BitmapImage();
-       CP.SetSource(ImageStore.image2Stream);
-       Image autographID = new Image();
-       Image CPautographID = new Image();
+       BitmapImage bmiAutograph = new BitmapImage();
+       bmiAutograph.SetSource(ImageStore.image2Stream);
+       Image imgPhoto = new Image();
+       Image imgAutograph = new Image();
 
-       //Resize and customize autographID
-       autographID.Stretch = Stretch.Fill;
-       autographID.Height = 1067;
-       autographID.Width = 640;
-       autographID.Source = g_bmi;
+       //Resize and customize imgPhoto
+       imgPhoto.Stretch = Stretch.Fill;
+       imgPhoto.Height = 1067;
+       imgPhoto.Width = 640;
+       imgPhoto.Source = g_bmi;
 
-       //Resize and customize personID
-       CPautographID.Stretch = Stretch.Fill;
-       CPautographID.Width = 240;
-       CPautographID.Height = 80;
-       CPautographID.Source = CP;
+       //Resize and customize imgAutograph
+       imgAutograph.Stretch = Stretch.Fill;
+       imgAutograph.Width = 240;
+       imgAutograph.Height = 80;
+       imgAutograph.Source = bmiAutograph;
 
        canvas1.Height = 1280;
        canvas1.Width = 720;
@@ -232,21 +232,21 @@ namespace PostCard2U
        writetextblock.Width = 640;
        writetextblock.Height = 45;
 
-       //Arrange positions for autographID
-       Canvas.SetLeft(autographID, 40);
-       Canvas.SetTop(autographID, 15);
+       //Arrange positions for imgPhoto
+       Canvas.SetLeft(imgPhoto, 40);
+       Canvas.SetTop(imgPhoto, 15);
 
        //Arrange positions for writetextblock
        Canvas.SetLeft(writetextblock, 40);
-       Canvas.SetTop(writetextblock,(autographID.Height + 38));
+       Canvas.SetTop(writetextblock,(imgPhoto.Height + 38));
 
-       //Arrange positions for CPautographID
-       Canvas.SetLeft(CPautographID, setPosition);
-       Canvas.SetTop(CPautographID, autographID.Height + 110);
+       //Arrange positions for imgAutograph
+       Canvas.SetLeft(imgAutograph, setPosition);
+       Canvas.SetTop(imgAutograph, imgPhoto.Height + 110);
 
        //Arrange positions for datetextblock
        Canvas.SetLeft(datetextblock, 40);
-       Canvas.SetTop(datetextblock, (autographID.Height + 20));
+       Canvas.SetTop(datetextblock, (imgPhoto.Height + 20));
 
        //Arrange positions for rectangle
        Canvas.SetLeft(r, 0);
@@ -256,8 +256,8 @@ namespace PostCard2U
        canvas1.Background = new SolidColorBrush(Colors.White);
 
        //Add all contents in to canvas1
-       canvas1.Children.Add(autographID);
-       canvas1.Children.Add(CPautographID);
+       canvas1.Children.Add(imgPhoto);
+       canvas1.Children.Add(imgAutograph);
        canvas1.Children.Add(datetextblock);
        canvas1.Children.Add(writetextblock);
        canvas1.Children.Add(r);
