@@ -100,8 +100,8 @@ namespace PostCard2U
                     bmp.CreateOptions = BitmapCreateOptions.DelayCreation;
                     bmp.SetSource(ImageStore.imageStream);
 
-                    IntWidth = (int)bmp.PixelWidth;
-                    IntHeight = (int)bmp.PixelHeight;
+                    IntWidth = bmp.PixelWidth;
+                    IntHeight = bmp.PixelHeight;
 
                     //Orientation of photo
                     if (IntWidth > IntHeight)
@@ -209,9 +209,9 @@ namespace PostCard2U
                     _currentStroke.StylusPoints.Add(GetStylusPoint(e.GetPosition(inkPresenter1)));
 
                     // Font width
-                    _currentStroke.DrawingAttributes.Width = (double)FontSz;
+                    _currentStroke.DrawingAttributes.Width = FontSz;
                     // Font height
-                    _currentStroke.DrawingAttributes.Height = (double)FontSz;
+                    _currentStroke.DrawingAttributes.Height = FontSz;
 
                     _currentStroke.DrawingAttributes.Color = g_UserColor;
                     inkPresenter1.Strokes.Add(_currentStroke);

@@ -191,7 +191,7 @@ namespace PostCard2U
                 newTime.Foreground = new SolidColorBrush(ColorStore.m_Color);
                 newTime.Width = 230;
                 newTime.Height = 40;
-                Canvas.SetLeft(newTime, (Double)40);
+                Canvas.SetLeft(newTime, 40);
                 Canvas.SetTop(newTime, (intUserCanvasHeight - 40));
 
                 if (intUserCanvasWidth < 900)
@@ -201,45 +201,45 @@ namespace PostCard2U
 
                     if (strWMPassInPosition == "Top Left")
                     {
-                        Canvas.SetLeft(newTextMsg, (Double)40);
-                        Canvas.SetTop(newTextMsg, (Double)40);
+                        Canvas.SetLeft(newTextMsg, 40);
+                        Canvas.SetTop(newTextMsg, 40);
                     }
                     else if (strWMPassInPosition == "Top Center")
                     {
-                        Canvas.SetLeft(newTextMsg, (Double)(intMWidth - 80));
-                        Canvas.SetTop(newTextMsg, (Double)40);
+                        Canvas.SetLeft(newTextMsg, intMWidth - 80);
+                        Canvas.SetTop(newTextMsg, 40);
                     }
                     else if (strWMPassInPosition == "Top Right")
                     {
                         newTextMsg.TextAlignment = System.Windows.TextAlignment.Right;
-                        Canvas.SetLeft(newTextMsg, (Double)(intMWidth));
-                        Canvas.SetTop(newTextMsg, (Double)40);
+                        Canvas.SetLeft(newTextMsg, intMWidth);
+                        Canvas.SetTop(newTextMsg, 40);
                     }
                     else if (strWMPassInPosition == "Center")
                     {
-                        Canvas.SetLeft(newTextMsg, (Double)(intMWidth - 80));
-                        Canvas.SetTop(newTextMsg, (Double)(intMHeight));
+                        Canvas.SetLeft(newTextMsg, intMWidth - 80);
+                        Canvas.SetTop(newTextMsg, intMHeight);
                     }
                     else if (strWMPassInPosition == "Bottom Left")
                     {
-                        Canvas.SetLeft(newTextMsg, (Double)40);
+                        Canvas.SetLeft(newTextMsg, 40);
                         Canvas.SetTop(newTextMsg, intMHeight + 100);
                     }
                     else if (strWMPassInPosition == "Bottom Center")
                     {
-                        Canvas.SetLeft(newTextMsg, (Double)(intMWidth - 80));
+                        Canvas.SetLeft(newTextMsg, intMWidth - 80);
                         Canvas.SetTop(newTextMsg, intMHeight + 100);
                     }
                     else if (strWMPassInPosition == "Bottom Right")
                     {
                         newTextMsg.TextAlignment = System.Windows.TextAlignment.Right;
-                        Canvas.SetLeft(newTextMsg, (Double)(intMWidth));
+                        Canvas.SetLeft(newTextMsg, intMWidth);
                         Canvas.SetTop(newTextMsg, intMHeight + 100);
                     }
                     else
                     {
-                        Canvas.SetLeft(newTextMsg, (Double)(intMWidth - 80));
-                        Canvas.SetTop(newTextMsg, (Double)(intMHeight));
+                        Canvas.SetLeft(newTextMsg, intMWidth - 80);
+                        Canvas.SetTop(newTextMsg, intMHeight);
                     }
                 }
                 else
@@ -249,52 +249,52 @@ namespace PostCard2U
 
                     if (strWMPassInPosition == "Top Left")
                     {
-                        Canvas.SetLeft(newTextMsg, (Double)40);
-                        Canvas.SetTop(newTextMsg, (Double)40);
+                        Canvas.SetLeft(newTextMsg, 40);
+                        Canvas.SetTop(newTextMsg, 40);
                     }
                     else if (strWMPassInPosition == "Top Center")
                     {
-                        Canvas.SetLeft(newTextMsg, (Double)(intMWidth - 100));
-                        Canvas.SetTop(newTextMsg, (Double)40);
+                        Canvas.SetLeft(newTextMsg, intMWidth - 100);
+                        Canvas.SetTop(newTextMsg, 40);
                     }
                     else if (strWMPassInPosition == "Top Right")
                     {
                         newTextMsg.TextAlignment = System.Windows.TextAlignment.Right;
-                        Canvas.SetLeft(newTextMsg, (Double)(intMWidth));
-                        Canvas.SetTop(newTextMsg, (Double)40);
+                        Canvas.SetLeft(newTextMsg, intMWidth);
+                        Canvas.SetTop(newTextMsg, 40);
                     }
                     else if (strWMPassInPosition == "Center")
                     {
-                        Canvas.SetLeft(newTextMsg, (Double)(intMWidth - 100));
-                        Canvas.SetTop(newTextMsg, (Double)(intMHeight));
+                        Canvas.SetLeft(newTextMsg, intMWidth - 100);
+                        Canvas.SetTop(newTextMsg, intMHeight);
                     }
                     else if (strWMPassInPosition == "Bottom Left")
                     {
-                        Canvas.SetLeft(newTextMsg, (Double)40);
-                        Canvas.SetTop(newTextMsg, (Double)(intMHeight + 180));
+                        Canvas.SetLeft(newTextMsg, 40);
+                        Canvas.SetTop(newTextMsg, intMHeight + 180);
                     }
                     else if (strWMPassInPosition == "Bottom Center")
                     {
-                        Canvas.SetLeft(newTextMsg, (Double)(intMWidth - 100));
-                        Canvas.SetTop(newTextMsg, (Double)(intMHeight + 180));
+                        Canvas.SetLeft(newTextMsg, intMWidth - 100);
+                        Canvas.SetTop(newTextMsg, intMHeight + 180);
                     }
                     else if (strWMPassInPosition == "Bottom Right")
                     {
                         newTextMsg.TextAlignment = System.Windows.TextAlignment.Right;
-                        Canvas.SetLeft(newTextMsg, (Double)(intMWidth));
-                        Canvas.SetTop(newTextMsg, (Double)(intMHeight + 180));
+                        Canvas.SetLeft(newTextMsg, intMWidth);
+                        Canvas.SetTop(newTextMsg, intMHeight + 180);
                     }
                     else
                     {
-                        Canvas.SetLeft(newTextMsg, (Double)(intMWidth - 100));
-                        Canvas.SetTop(newTextMsg, (Double)(intMHeight));
+                        Canvas.SetLeft(newTextMsg, intMWidth - 100);
+                        Canvas.SetTop(newTextMsg, intMHeight);
                     }
 
                 }
 
 
-                Canvas.SetLeft(newRect1, (Double)0);
-                Canvas.SetTop(newRect1, (Double)0);
+                Canvas.SetLeft(newRect1, 0);
+                Canvas.SetTop(newRect1, 0);
               
                 canvas1.Background = new SolidColorBrush(System.Windows.Media.Colors.White);
                 canvas1.Children.Add(chosenPhoto);
@@ -362,7 +362,7 @@ namespace PostCard2U
                 newTime.Foreground = new SolidColorBrush(ColorStore.m_Color);
                 newTime.Width = 200;
                 newTime.Height = 40;
-                Canvas.SetLeft(newTime, (Double)40);
+                Canvas.SetLeft(newTime, 40);
                 Canvas.SetTop(newTime, (intUserCanvasHeight - 50));
 
                 if (intUserCanvasWidth < 600)
@@ -373,45 +373,45 @@ namespace PostCard2U
 
                     if (strWMPassInPosition == "Top Left")
                     {
-                        Canvas.SetLeft(newTextMsg, (Double)40);
-                        Canvas.SetTop(newTextMsg, (Double)40);
+                        Canvas.SetLeft(newTextMsg, 40);
+                        Canvas.SetTop(newTextMsg, 40);
                     }
                     else if (strWMPassInPosition == "Top Center")
                     {
-                        Canvas.SetLeft(newTextMsg, (Double)(intMWidth - 100));
-                        Canvas.SetTop(newTextMsg, (Double)40);
+                        Canvas.SetLeft(newTextMsg, intMWidth - 100);
+                        Canvas.SetTop(newTextMsg, 40);
                     }
                     else if (strWMPassInPosition == "Top Right")
                     {
                         newTextMsg.TextAlignment = System.Windows.TextAlignment.Right;
-                        Canvas.SetLeft(newTextMsg, (Double)(intMWidth));
-                        Canvas.SetTop(newTextMsg, (Double)40);
+                        Canvas.SetLeft(newTextMsg, intMWidth);
+                        Canvas.SetTop(newTextMsg, 40);
                     }
                     else if (strWMPassInPosition == "Center")
                     {
-                        Canvas.SetLeft(newTextMsg, (Double)(intMWidth - 100));
-                        Canvas.SetTop(newTextMsg, (Double)(intMHeight));
+                        Canvas.SetLeft(newTextMsg, intMWidth - 100);
+                        Canvas.SetTop(newTextMsg, intMHeight);
                     }
                     else if (strWMPassInPosition == "Bottom Left")
                     {
-                        Canvas.SetLeft(newTextMsg, (Double)40);
-                        Canvas.SetTop(newTextMsg, (Double)(intMHeight + 200));
+                        Canvas.SetLeft(newTextMsg, 40);
+                        Canvas.SetTop(newTextMsg, intMHeight + 200);
                     }
                     else if (strWMPassInPosition == "Bottom Center")
                     {
-                        Canvas.SetLeft(newTextMsg, (Double)(intMWidth - 100));
-                        Canvas.SetTop(newTextMsg, (Double)(intMHeight + 200));
+                        Canvas.SetLeft(newTextMsg, intMWidth - 100);
+                        Canvas.SetTop(newTextMsg, intMHeight + 200);
                     }
                     else if (strWMPassInPosition == "Bottom Right")
                     {
                         newTextMsg.TextAlignment = System.Windows.TextAlignment.Right;
-                        Canvas.SetLeft(newTextMsg, (Double)(intMWidth));
-                        Canvas.SetTop(newTextMsg, (Double)(intMHeight + 200));
+                        Canvas.SetLeft(newTextMsg, intMWidth);
+                        Canvas.SetTop(newTextMsg, intMHeight + 200);
                     }
                     else
                     {
-                        Canvas.SetLeft(newTextMsg, (Double)(intMWidth - 100));
-                        Canvas.SetTop(newTextMsg, (Double)(intMHeight));
+                        Canvas.SetLeft(newTextMsg, intMWidth - 100);
+                        Canvas.SetTop(newTextMsg, intMHeight);
                     }
                 }
                 else
@@ -421,51 +421,51 @@ namespace PostCard2U
 
                     if (strWMPassInPosition == "Top Left")
                     {
-                        Canvas.SetLeft(newTextMsg, (Double)40);
-                        Canvas.SetTop(newTextMsg, (Double)40);
+                        Canvas.SetLeft(newTextMsg, 40);
+                        Canvas.SetTop(newTextMsg, 40);
                     }
                     else if (strWMPassInPosition == "Top Center")
                     {
-                        Canvas.SetLeft(newTextMsg, (Double)(intMWidth - 100));
-                        Canvas.SetTop(newTextMsg, (Double)40);
+                        Canvas.SetLeft(newTextMsg, intMWidth - 100);
+                        Canvas.SetTop(newTextMsg, 40);
                     }
                     else if (strWMPassInPosition == "Top Right")
                     {
                         newTextMsg.TextAlignment = System.Windows.TextAlignment.Right;
-                        Canvas.SetLeft(newTextMsg, (Double)(intMWidth));
-                        Canvas.SetTop(newTextMsg, (Double)40);
+                        Canvas.SetLeft(newTextMsg, intMWidth);
+                        Canvas.SetTop(newTextMsg, 40);
                     }
                     else if (strWMPassInPosition == "Center")
                     {
-                        Canvas.SetLeft(newTextMsg, (Double)(intMWidth - 100));
-                        Canvas.SetTop(newTextMsg, (Double)(intMHeight));
+                        Canvas.SetLeft(newTextMsg, intMWidth - 100);
+                        Canvas.SetTop(newTextMsg, intMHeight);
                     }
                     else if (strWMPassInPosition == "Bottom Left")
                     {
-                        Canvas.SetLeft(newTextMsg, (Double)40);
-                        Canvas.SetTop(newTextMsg, (Double)(intMHeight + 250));
+                        Canvas.SetLeft(newTextMsg, 40);
+                        Canvas.SetTop(newTextMsg, intMHeight + 250);
                     }
                     else if (strWMPassInPosition == "Bottom Center")
                     {
-                        Canvas.SetLeft(newTextMsg, (Double)(intMWidth - 100));
-                        Canvas.SetTop(newTextMsg, (Double)(intMHeight + 250));
+                        Canvas.SetLeft(newTextMsg, intMWidth - 100);
+                        Canvas.SetTop(newTextMsg, intMHeight + 250);
                     }
                     else if (strWMPassInPosition == "Bottom Right")
                     {
                         newTextMsg.TextAlignment = System.Windows.TextAlignment.Right;
-                        Canvas.SetLeft(newTextMsg, (Double)(intMWidth));
-                        Canvas.SetTop(newTextMsg, (Double)(intMHeight + 250));
+                        Canvas.SetLeft(newTextMsg, intMWidth);
+                        Canvas.SetTop(newTextMsg, intMHeight + 250);
                     }
                     else
                     {
-                        Canvas.SetLeft(newTextMsg, (Double)(intMWidth - 100));
-                        Canvas.SetTop(newTextMsg, (Double)(intMHeight));
+                        Canvas.SetLeft(newTextMsg, intMWidth - 100);
+                        Canvas.SetTop(newTextMsg, intMHeight);
                     }
 
                 }
 
-                Canvas.SetLeft(newRect1, (Double)0);
-                Canvas.SetTop(newRect1, (Double)0);
+                Canvas.SetLeft(newRect1, 0);
+                Canvas.SetTop(newRect1, 0);
               
                 canvas1.Background = new SolidColorBrush(System.Windows.Media.Colors.White);
                 canvas1.Children.Add(chosenPhoto);

@@ -98,11 +98,11 @@ namespace PostCard2U
                 Canvas.SetLeft(imgPhoto, 30);
                 Canvas.SetTop(imgPhoto, 30);
 
-                Canvas.SetLeft(img2, (double)signaturePos);
-                Canvas.SetTop(img2, (double)(imgPhoto.Height + 100));
+                Canvas.SetLeft(img2, signaturePos);
+                Canvas.SetTop(img2, imgPhoto.Height + 100);
 
-                Canvas.SetLeft(txtDate, (double)signaturePos);
-                Canvas.SetTop(txtDate, (double)(830));
+                Canvas.SetLeft(txtDate, signaturePos);
+                Canvas.SetTop(txtDate, 830);
 
                 Canvas.SetLeft(rectPhoto, 1);
                 Canvas.SetTop(rectPhoto, 1);
