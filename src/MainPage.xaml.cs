@@ -64,8 +64,7 @@ namespace PostCard2U
             try
             {
                 string strNextPage = "PivotOnelinePhotoMsg.xaml";
-                string strTitle = "";
-                strTitle = txtBlkWaterMark.Text;
+                string strTitle = txtBlkWaterMark.Text;
                 NavigationService.Navigate(new Uri("/PhotoMsgPicSelect.xaml?TN=" + strTitle + "&PN=" + strNextPage, UriKind.Relative));
             }
             catch (Exception objEx)

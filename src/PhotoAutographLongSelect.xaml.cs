@@ -92,8 +92,7 @@ namespace PostCard2U
                     txtBlkPositionSelected.Text = "Center";
                 }
 
-                Stream stream = ImageStore.imageStream;
-                if (stream != null)
+                if (ImageStore.imageStream != null)
                 {
                     //Displaying the photo on image control
                     BitmapImage bmp = new BitmapImage();

@@ -47,7 +47,7 @@ namespace PostCard2U
 
                 intFontsize = Int32.Parse(strFontSize);
 
-                strFilenm = "Pcard_" + String.Format("{0:ddd, MMM d, yyyy}", DateTime.Today) + "_" + intr; ;
+                strFilenm = "Pcard_" + String.Format("{0:ddd, MMM d, yyyy}", DateTime.Today) + "_" + intr;
 
                 canvas1.Children.Clear();
                 canvas1.Children.Add(image1);
@@ -63,8 +63,7 @@ namespace PostCard2U
         {
             try
             {
-                Stream getst = ImageStore.imageStream;
-                if (getst != null)
+                if (ImageStore.imageStream != null)
                 {
                     g_bmi = new BitmapImage();
                     g_bmi.CreateOptions = BitmapCreateOptions.DelayCreation;
@@ -124,8 +123,6 @@ namespace PostCard2U
                 SolidColorBrush sb = new SolidColorBrush();
                 sb.Color = Colors.Gray;
 
-                SolidColorBrush sb2 = new SolidColorBrush();
-                sb2.Color = Colors.Black;
 
                 r1.StrokeThickness = 4;
                 r1.Stroke = sb;
@@ -234,8 +231,6 @@ namespace PostCard2U
                 SolidColorBrush sb = new SolidColorBrush();
                 sb.Color = Colors.Gray;
 
-                SolidColorBrush sb2 = new SolidColorBrush();
-                sb2.Color = Colors.Black;
 
                 r1.StrokeThickness = 4;
                 r1.Stroke = sb;

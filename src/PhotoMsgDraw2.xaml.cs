@@ -60,8 +60,7 @@ namespace PostCard2U
         {
             try
             {
-                Stream objStream = ImageStore.imageStream;
-                if (objStream != null)
+                if (ImageStore.imageStream != null)
                 {
                     g_bmi = new BitmapImage();
                     g_bmi.CreateOptions = BitmapCreateOptions.DelayCreation;
@@ -119,8 +118,6 @@ namespace PostCard2U
                 SolidColorBrush brushFrame = new SolidColorBrush();
                 brushFrame.Color = Colors.Gray;
 
-                SolidColorBrush recBrushframe = new SolidColorBrush();
-                recBrushframe.Color = Colors.Black;
 
                 recControl.StrokeThickness = 4;
                 recControl.Stroke = brushFrame;
@@ -210,8 +207,6 @@ namespace PostCard2U
                 SolidColorBrush brushFrame = new SolidColorBrush();
                 brushFrame.Color = Colors.Gray;
 
-                SolidColorBrush recBrushframe = new SolidColorBrush();
-                recBrushframe.Color = Colors.Black;
 
                 recControl.StrokeThickness = 4;
                 recControl.Stroke = brushFrame;

@@ -88,9 +88,7 @@ namespace PostCard2U
                         // Because this is a landscape image
                         // we have to check the user selected image size
 
-                        string strSize = ColorStore.strCanvasSize;
-
-                        if (strSize == "M")
+                        if (ColorStore.strCanvasSize == "M")
                         {
                             intUserCanvasWidth = 800;
                             intUserCanvasHeight = 480;
@@ -109,9 +107,7 @@ namespace PostCard2U
                         // Because this is a Portrait image
                         // we have to check the user selected image size
 
-                        string strSize = ColorStore.strCanvasSize;
-
-                        if (strSize == "M")
+                        if (ColorStore.strCanvasSize == "M")
                         {
                             intUserCanvasWidth = 480;
                             intUserCanvasHeight = 800;
@@ -166,8 +162,6 @@ namespace PostCard2U
                 SolidColorBrush scb1 = new SolidColorBrush();
                 scb1.Color = Colors.Gray;
 
-                SolidColorBrush scb2 = new SolidColorBrush();
-                scb2.Color = Colors.Black;
 
                 r.StrokeThickness = 3;
                 r.Stroke = scb1;
@@ -336,8 +330,6 @@ namespace PostCard2U
                 SolidColorBrush scb1 = new SolidColorBrush();
                 scb1.Color = Colors.Gray;
 
-                SolidColorBrush scb2 = new SolidColorBrush();
-                scb2.Color = Colors.Black;
 
                 r.StrokeThickness = 4;
                 r.Stroke = scb1;

@@ -45,10 +45,8 @@ namespace PostCard2U
                     strFontSize = NavigationContext.QueryString["fz"];
                 }
 
-                Random rnd;
-                rnd = new Random();
-                int iRndNum = 0;
-                iRndNum = rnd.Next(1, 100);
+                Random rnd = new Random();
+                int iRndNum = rnd.Next(1, 100);
 
                 intFontsize = Int32.Parse(strFontSize);
 
@@ -69,8 +67,7 @@ namespace PostCard2U
         {
             try
             {
-                Stream streamImage;
-                streamImage = ImageStore.imageStream;
+                Stream streamImage = ImageStore.imageStream;
 
                 if (streamImage != null)
                 {
@@ -86,10 +83,7 @@ namespace PostCard2U
 
                     if (width > height)
                     {
-                        String strSize = "";
-                        strSize = ColorStore.strCanvasSize;
-
-                        if (strSize == "M")
+                        if (ColorStore.strCanvasSize == "M")
                         {
                             intUserCanvasWidth = 800;
                             intUserCanvasHeight = 480;
@@ -103,10 +97,7 @@ namespace PostCard2U
                     }
                     else if (width < height)
                     {
-                        String strSize = "";
-                        strSize = ColorStore.strCanvasSize;
-
-                        if (strSize == "M")
+                        if (ColorStore.strCanvasSize == "M")
                         {
                             intUserCanvasWidth = 480;
                             intUserCanvasHeight = 800;
@@ -159,8 +150,6 @@ namespace PostCard2U
 
                 SolidColorBrush solidBrush = new SolidColorBrush();
                 solidBrush.Color = Colors.Gray;
-                SolidColorBrush solidBrush1 = new SolidColorBrush();
-                solidBrush1.Color = Colors.Black;
 
                 newRect1.StrokeThickness = 3;
                 newRect1.Stroke = solidBrush;
@@ -331,8 +320,6 @@ namespace PostCard2U
 
                 SolidColorBrush solidBrush = new SolidColorBrush();
                 solidBrush.Color = Colors.Gray;
-                SolidColorBrush solidBrush1 = new SolidColorBrush();
-                solidBrush1.Color = Colors.Black;
 
                 newRect1.StrokeThickness = 4;
                 newRect1.Stroke = solidBrush;

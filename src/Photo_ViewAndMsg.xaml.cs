@@ -201,8 +201,6 @@ namespace PostCard2U
                 SolidColorBrush slBrush = new SolidColorBrush();
                 slBrush.Color = Colors.Gray;
 
-                SolidColorBrush slBrush1 = new SolidColorBrush();
-                slBrush1.Color = Colors.Black;
 
                 frame.StrokeThickness = 4;
                 frame.Stroke = slBrush;                
@@ -279,8 +277,6 @@ namespace PostCard2U
                 SolidColorBrush slBrush = new SolidColorBrush();
                 slBrush.Color = Colors.Gray;
 
-                SolidColorBrush slBrush1 = new SolidColorBrush();
-                slBrush1.Color = Colors.Black;
 
                 frame.StrokeThickness = 4;
                 frame.Stroke = slBrush;
@@ -375,8 +371,6 @@ namespace PostCard2U
                 SolidColorBrush slBrush = new SolidColorBrush();
                 slBrush.Color = Colors.Gray;
 
-                SolidColorBrush slBrush1 = new SolidColorBrush();
-                slBrush1.Color = Colors.Black;
 
                 frame.StrokeThickness = 4;
                 frame.Stroke = slBrush;
@@ -452,8 +446,6 @@ namespace PostCard2U
                 SolidColorBrush slBrush = new SolidColorBrush();
                 slBrush.Color = Colors.Gray;
 
-                SolidColorBrush slBrush1 = new SolidColorBrush();
-                slBrush1.Color = Colors.Black;
 
                 frame.StrokeThickness = 4;
                 frame.Stroke = slBrush;

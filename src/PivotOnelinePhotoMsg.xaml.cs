@@ -64,8 +64,7 @@ namespace PostCard2U
                 }
                 
 
-                Stream stream = ImageStore.imageStream;
-                if (stream != null)
+                if (ImageStore.imageStream != null)
                 {
                     BitmapImage bmp = new BitmapImage();
                     bmp.CreateOptions = BitmapCreateOptions.DelayCreation;
@@ -134,7 +133,7 @@ namespace PostCard2U
         {
             try
             {
-                int retNum = int.Parse(s);
+                int.Parse(s);
             }
             catch
             {

@@ -110,8 +110,6 @@ namespace PostCard2U
                 myRectangle.Height = 960;
                 SolidColorBrush solidcolorbrush1 = new SolidColorBrush();
                 solidcolorbrush1.Color = Colors.Gray;
-                SolidColorBrush solidcolorbrush2 = new SolidColorBrush();
-                solidcolorbrush2.Color = Colors.Black;
                 myRectangle.StrokeThickness = 4;
                 myRectangle.Stroke = solidcolorbrush1;
                 TextBlock txtBlkMessage = new TextBlock();
@@ -213,8 +211,6 @@ namespace PostCard2U
                 myRectangle.Height = 1280;
                 SolidColorBrush solidcolorbrush1 = new SolidColorBrush();
                 solidcolorbrush1.Color = Colors.Gray;
-                SolidColorBrush solidcolorbrush2 = new SolidColorBrush();
-                solidcolorbrush2.Color = Colors.Black;
                 myRectangle.StrokeThickness = 4;
                 myRectangle.Stroke = solidcolorbrush1;
                 TextBlock txtBlkMessage = new TextBlock();

@@ -134,8 +134,6 @@ namespace PostCard2U
                 SolidColorBrush strokebrush = new SolidColorBrush();
                 strokebrush.Color = Colors.Gray;
 
-                SolidColorBrush fillbrush = new SolidColorBrush();
-                fillbrush.Color = Colors.Black;
                 rctBorder.StrokeThickness = 4;
                 rctBorder.Stroke = strokebrush;
 
@@ -256,8 +254,6 @@ namespace PostCard2U
                 SolidColorBrush strokebrush = new SolidColorBrush();
                 strokebrush.Color = Colors.Gray;
 
-                SolidColorBrush fillbrush = new SolidColorBrush();
-                fillbrush.Color = Colors.Black;
                 rctBorder.StrokeThickness = 4;
                 rctBorder.Stroke = strokebrush;
 

@@ -10,7 +10,6 @@ using Microsoft.Phone.Tasks;
 using System.Windows.Media.Imaging;
 using System.Windows.Resources;
 using System.Windows.Threading;
-using System.Windows;
 namespace PostCard2U
 {
     public partial class PivotPhotoSelectAndSign : PhoneApplicationPage
@@ -43,9 +42,7 @@ namespace PostCard2U
                 //============================================================
                 // Check if already selected a photo.  If so, display it
                 //============================================================
-                Stream tmpStream;
-                tmpStream = ImageStore.imageStream;
-                if (tmpStream != null)
+                if (ImageStore.imageStream != null)
                 {
                     // display selected image
                     BitmapImage objBitmapImage = new BitmapImage();
@@ -112,7 +109,7 @@ namespace PostCard2U
         {
             try
             {
-                int n = int.Parse(s);
+                int.Parse(s);
             }
             catch
             {

@@ -327,7 +327,7 @@ namespace PostCard2U
         {
             try
             {
-                int d = int.Parse(s);
+                int.Parse(s);
             }
             catch
             {
@@ -811,7 +811,7 @@ namespace PostCard2U
         {
             try
             {
-                int d = int.Parse(s);
+                int.Parse(s);
             }
             catch
             {
@@ -845,7 +845,7 @@ namespace PostCard2U
         {
             try
             {                  
-                        int d = int.Parse(s);              
+                        int.Parse(s);              
             }
             catch
             {

@@ -80,7 +80,6 @@ namespace PostCard2U
       try
        {
         int setPosition = Int32.Parse(ColorStore.m_SignPosition);
-        string setPostSize = ColorStore.strSignPosition;
         int setFontsize = Int32.Parse(ColorStore.m_WordFontSize);
         //Create rectangle
         Rectangle r = new Rectangle();
@@ -113,8 +112,6 @@ namespace PostCard2U
         //Customize SolidColorBrush
         SolidColorBrush s = new SolidColorBrush();
         s.Color = Colors.Gray;
-        SolidColorBrush s1 = new SolidColorBrush();
-        s1.Color = Colors.Black;
         r.StrokeThickness = 4;
         r.Stroke = s;
 
@@ -209,8 +206,6 @@ namespace PostCard2U
        //Customize SolidColorBrush
        SolidColorBrush s = new SolidColorBrush();
        s.Color = Colors.Gray;
-       SolidColorBrush s1 = new SolidColorBrush();
-       s1.Color = Colors.Black;
        r.StrokeThickness = 4;
        r.Stroke = s;
 
