@@ -51,7 +51,7 @@ namespace PostCard2U
 
                 #region Drawing of Rectangle
 
-                // Image1 - Rectangle is drawn on the Canvas 
+                // Rectangle is drawn on the Canvas 
                 Rectangle rectPhoto = new Rectangle();
                 canvas1.Width = 800;
                 canvas1.Height = 900;
@@ -65,7 +65,7 @@ namespace PostCard2U
 
                 #region Drawing of Image
 
-                //Image2 - Image is placed on the rectangle (Canvas)
+                //Image is placed on the rectangle (Canvas)
                 Image imgPhoto = new Image();
                 Image img2 = new Image();
 

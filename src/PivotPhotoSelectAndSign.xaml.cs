@@ -132,7 +132,6 @@ namespace PostCard2U
         //-------------------------------------------------------------//
         //------------------ Action Area   ----------------------------//
         //-------------------------------------------------------------//
-        // Button 2: Create
         // Go to Message Input Page
         private void btnCreate_Click(object sender, RoutedEventArgs e)
         {
